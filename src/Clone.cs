@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class Clone : MonoBehaviour {
+    float Count;
+    public float Interval = 1f;
+	void Update () {
+        Count += Time.deltaTime;
+        if (Count >= Interval)
+        {
+            Instantiate(gameObject, gameObject.transform.position, gameObject.transform.rotation);
+            Count = 0;
+        }
+	}
+}

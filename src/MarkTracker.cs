@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class MarkTracker : MonoBehaviour
+{
+	public PlayerTracker TheTracker;
+	
+	void Start ()
+	{
+		TheTracker = GameObject.Find ("PlayerTracker").GetComponent<PlayerTracker>();
+	}
+	
+	void OnEnable ()
+	{
+		TheTracker.Mark();
+	}
+	
+	void Update ()
+	{
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SlowOnTouch : MonoBehaviour
+{
+    public float SlowFactor;
+}

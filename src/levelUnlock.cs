@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class levelUnlock : MonoBehaviour
+{
+	void Start ()
+	{
+	}
+	
+	void Update ()
+	{
+	}
+}
