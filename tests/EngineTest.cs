@@ -16,6 +16,14 @@ public abstract class EngineTest
         return g;
     }
 
+    /// <summary>An inactive object: scripts acting in Awake get their fields before it is activated.</summary>
+    protected static GameObject Inactive(string name, string tag = "Untagged")
+    {
+        GameObject g = Make(name, tag);
+        g.SetActive(false);
+        return g;
+    }
+
     protected static void Frames(int count, float deltaTime = 0.02f)
     {
         for (int i = 0; i < count; i++) Engine.Frame(deltaTime);

@@ -48,7 +48,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelf = true;
+        public bool activeSelf { get; internal set; } = true;
         internal bool kept;
         public string tag = "Untagged";
         public Transform transform { get; private set; }
