@@ -6,8 +6,6 @@ using Xunit;
 
 public class MenuTests : EngineTest
 {
-    static Text Label(string name = "Label") => Make(name).AddComponent<Text>();
-
     static void FirstStart()
     {
         GameObject defaults = Inactive("Defaults");
