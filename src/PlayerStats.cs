@@ -118,7 +118,8 @@ public class PlayerStats : MonoBehaviour
         if (Speed > maxSpeed)
             Speed = maxSpeed;
 
-        newerMove.maxSpeed = Speed;
+        if (!notAPlayer)
+            newerMove.maxSpeed = Speed;
 
 		// Red is lowered and green raised by FreezeModifier * (maxSpeed / Speed - 1), so Speed at
 		// half of maxSpeed shifts them by 0.5. Outside immunity, regColor is also scaled by the
@@ -126,7 +127,7 @@ public class PlayerStats : MonoBehaviour
 		if (invincible > 0 && !NoDamage)
         {
             Material[] mats = gameObject.GetComponent<Renderer>().materials;
-            mats[materialNumber].color = new Color(invColor.r - FreezeModifier * (maxSpeed / Speed-1), invColor.g + FreezeModifier * (maxSpeed / Speed-1), invColor.b + FreezeModifier * (maxSpeed / Speed - maxSpeed), mats[materialNumber].color.a);
+            mats[materialNumber].color = new Color(invColor.r - FreezeModifier * (maxSpeed / Speed-1), invColor.g + FreezeModifier * (maxSpeed / Speed-1), invColor.b + FreezeModifier * (maxSpeed / Speed - 1), mats[materialNumber].color.a);
             gameObject.GetComponent<Renderer>().materials = mats;
 
         }

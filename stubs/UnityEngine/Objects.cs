@@ -251,8 +251,19 @@ namespace UnityEngine
         public static bool MouseClicked;
         public static Vector3 MousePosition;
         public static Touch[] Touches = new Touch[0];
-        /// <summary>What Resources.Load finds, by path.</summary>
-        public static readonly Dictionary<string, Object> Assets = new Dictionary<string, Object>();
+        internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+
+        /// <summary>Registers what Resources.Load finds under the path; a GameObject leaves the scene to become an asset.</summary>
+        public static void AddAsset(string path, Object asset)
+        {
+            assets[path] = asset;
+            void Leave(Transform t)
+            {
+                objects.Remove(t.gameObject);
+                foreach (Transform child in t) Leave(child);
+            }
+            if (asset is GameObject g) Leave(g.transform);
+        }
         /// <summary>Set by Application.Quit: the host's loop ends.</summary>
         public static bool QuitRequested;
 
@@ -268,7 +279,7 @@ namespace UnityEngine
             MouseClicked = false;
             MousePosition = Vector3.zero;
             Touches = new Touch[0];
-            Assets.Clear();
+            assets.Clear();
             QuitRequested = false;
             PlayerPrefs.DeleteAll();
             Time.Reset();

@@ -100,10 +100,10 @@ namespace UnityEngine
         public static int GetQualityLevel() => level;
     }
 
-    /// <summary>Finds the asset the host registered in Engine.Assets under that path.</summary>
+    /// <summary>Finds the asset the host registered with Engine.AddAsset under that path.</summary>
     public static class Resources
     {
-        public static Object Load(string path) => Engine.Assets.TryGetValue(path, out Object asset) ? asset : null;
+        public static Object Load(string path) => Engine.assets.TryGetValue(path, out Object asset) ? asset : null;
         public static T Load<T>(string path) where T : Object => Load(path) as T;
     }
 

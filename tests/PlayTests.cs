@@ -1,0 +1,593 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class PlayTests : EngineTest
+{
+    static void Limbs(GameObject body)
+    {
+        WalkAnimation walk = body.AddComponent<WalkAnimation>();
+        walk.Leg1 = Make("Leg1", parent: body);
+        walk.Leg2 = Make("Leg2", parent: body);
+        walk.Hand1 = Make("Hand1", parent: body);
+        walk.Hand2 = Make("Hand2", parent: body);
+    }
+
+    static GameObject Body(string name, string tag = "Untagged")
+    {
+        GameObject body = Make(name, tag);
+        body.AddComponent<Rigidbody>();
+        body.AddComponent<Collider>();
+        body.AddComponent<Renderer>().materials = new[] { new Material() };
+        return body;
+    }
+
+    static MoveProjectile Shot(string tag = "PlayerShot", float damage = 1, bool template = false)
+    {
+        GameObject shot = template ? Inactive("Shot", tag) : Make("Shot", tag);
+        shot.AddComponent<Rigidbody>();
+        shot.AddComponent<Collider>();
+        shot.AddComponent<Gravity>();
+        MoveProjectile move = shot.AddComponent<MoveProjectile>();
+        move.damage = damage;
+        move.damageOnly = !template;
+        move.speed = 10;
+        move.range = 20;
+        return move;
+    }
+
+    /// <summary>A player as a level holds it: body, gravity, gun with its shot, limbs, shot swing and stats.</summary>
+    static PlayerStats Player(float maxSpeed = 1)
+    {
+        GameObject player = Body("Player", "Player");
+        player.SetActive(false);
+        player.AddComponent<Gravity>().gravityForThisObject = new Vector3(0, -1, 0);
+        Fire fire = player.AddComponent<Fire>();
+        fire.shot = Shot(template: true).gameObject;
+        fire.rechargeTime = 0.5f;
+        fire.offset = new Vector3(-1, 0, 0);
+        Limbs(player);
+        ShootAnimation swing = player.AddComponent<ShootAnimation>();
+        swing.hand = player.GetComponent<WalkAnimation>().Hand1;
+        swing.speed = 1440;
+        PlayerStats stats = player.AddComponent<PlayerStats>();
+        stats.health = 10;
+        stats.maxSpeed = maxSpeed;
+        stats.invincabilityTime = 1;
+        stats.invColor = new Color(1, 0, 0.5f);
+        player.SetActive(true);
+        return stats;
+    }
+
+    /// <summary>Level1 as the game holds it: the level root, the player and the Main Camera with the controls.</summary>
+    static PlayerStats Level(float maxSpeed = 1)
+    {
+        PlayerPrefs.SetInt("NumberOfPlayers", 1);
+        Make("Level1", "Level");
+        PlayerStats player = Player(maxSpeed);
+        GameObject camera = MainCamera(player.gameObject);
+        camera.AddComponent<CheckpointController>().DontAffectPos = true;
+        camera.AddComponent<NewerMove>();
+        camera.AddComponent<TouchButtons>();
+        Engine.Frame();
+        return player;
+    }
+
+    static void Hit(Component target, GameObject source, string message = "OnCollisionEnter") =>
+        target.gameObject.SendMessage(message, new Collision(source));
+
+    [Fact]
+    public void G1_HeldKeysWalkThePlayerAndFire1ShootsThroughItsAnimation()
+    {
+        PlayerStats player = Level();
+        Engine.Axes["Horizontal"] = 1;
+        Frames(10);
+        Assert.Equal(4, player.GetComponent<Rigidbody>().velocity.x, 3);
+        Assert.True(player.transform.position.x > 0.5f);
+        Assert.True(player.GetComponent<WalkAnimation>().active);
+
+        Engine.Axes.Clear();
+        Engine.HeldButtons.Add("Fire1");
+        Frames(10);
+        GameObject shot = GameObject.Find("Shot(Clone)");
+        Assert.True(shot.transform.position.x > player.transform.position.x);
+        Assert.Equal(-1, shot.GetComponent<Gravity>().gravityForThisObject.y);
+    }
+
+    [Fact]
+    public void G1_GravityFlipsOnceASecondShootingWaitsForTheGunAndCancelGoesBackToMenu()
+    {
+        PlayerStats player = Level();
+        Engine.Axes["Vertical"] = 1;
+        Frames(10);
+        Assert.Equal(1, player.GetComponent<Gravity>().gravityForThisObject.y);
+        Assert.True(player.transform.up.y < -0.99f);
+        Frames(45);
+        Assert.Equal(-1, player.GetComponent<Gravity>().gravityForThisObject.y);
+
+        Engine.Axes.Clear();
+        player.GetComponent<Fire>().rechargeValue = 5;
+        Engine.HeldButtons.Add("Fire1");
+        Engine.Frame();
+        Assert.False(player.GetComponent<ShootAnimation>().active);
+
+        Engine.HeldButtons.Add("Cancel");
+        Engine.Frame();
+        Assert.Null(GameObject.Find("Main Camera"));
+        Assert.Equal("Menu", SceneLoader.SceneToLoad);
+    }
+
+    [Fact]
+    public void G1_NewerMoveHeadsTheWayPressedUpsideDownClampsAndSlides()
+    {
+        PlayerStats player = Level();
+        Rigidbody body = player.GetComponent<Rigidbody>();
+        Engine.Axes["Vertical"] = 1;
+        Engine.Frame();
+        Engine.Axes.Clear();
+        Engine.Axes["Horizontal"] = 1;
+        Frames(2);
+        Assert.Equal(4, body.velocity.x, 3);
+        Assert.True(player.transform.up.y < -0.99f);
+
+        Engine.Axes.Clear();
+        Engine.Frame();
+        body.velocity = new Vector3(9, 0, 0);
+        Engine.Frame();
+        Assert.Equal(4, body.velocity.x, 3);
+        Engine.Frame();
+        Assert.Equal(4 / 1.2f, body.velocity.x, 3);
+    }
+
+    [Fact]
+    public void G1_ASecondPlayersControlsStandDownInAOnePlayerGame()
+    {
+        PlayerStats player = Level();
+        GameObject camera = GameObject.Find("Main Camera");
+        NewerMove second = camera.AddComponent<NewerMove>();
+        second.playerNumber = 2;
+        TouchButtons secondKeys = camera.AddComponent<TouchButtons>();
+        secondKeys.playerNumber = 2;
+        secondKeys.horizontal = "Horizontal2";
+        Engine.Axes["Horizontal"] = 1;
+        Frames(2);
+        Assert.True(second == null);
+        Assert.False(secondKeys.enabled);
+        Assert.Equal(-1, camera.GetComponent<NewerMove>().direction);
+    }
+
+    [Fact]
+    public void G2_OnScreenArrowsPushThePlayerAndStopEachOther()
+    {
+        GameObject player = Body("Player", "Player");
+        player.AddComponent<Gravity>();
+        Limbs(player);
+        NewMove Arrow(float yaw)
+        {
+            NewMove arrow = Make("Arrow" + yaw).AddComponent<NewMove>();
+            arrow.player = player.GetComponent<Rigidbody>();
+            arrow.direction = new Vector3(0, yaw, 0);
+            arrow.force = 1;
+            arrow.maxSpeed = 2;
+            return arrow;
+        }
+        NewMove right = Arrow(0), left = Arrow(180);
+        right.otherDirection = left.gameObject;
+        left.otherDirection = right.gameObject;
+        right.gameObject.SendMessage("OnMouseDown");
+        Frames(5);
+        Assert.Equal(2, player.GetComponent<Rigidbody>().velocity.x, 3);
+        left.gameObject.SendMessage("OnMouseDown");
+        Assert.False(right.clicking);
+        Frames(10);
+        Assert.Equal(-2, player.GetComponent<Rigidbody>().velocity.x, 3);
+        Assert.True(player.GetComponent<WalkAnimation>().active);
+    }
+
+    [Fact]
+    public void G2_TopDownButtonsFireButtonAndGravityButton()
+    {
+        Make("Level1", "Level");
+        PlayerStats player = Player();
+        player.notAPlayer = true;
+        Rigidbody body = player.GetComponent<Rigidbody>();
+        player.GetComponent<Gravity>().strengh = 0;
+        moveGlobal up = Make("Up").AddComponent<moveGlobal>();
+        up.player = body;
+        up.movement = new Vector3(0, 1, 0);
+        up.direction = "Up";
+        Engine.HeldButtons.Add("Up");
+        Engine.Frame();
+        Assert.Equal(5, body.velocity.y);
+        Engine.HeldButtons.Clear();
+        Engine.Frame();
+        Assert.Equal(0, body.velocity.y);
+        up.gameObject.SendMessage("OnMouseDown");
+        Engine.Frame();
+        Assert.Equal(0.2f, player.transform.position.y, 3);
+        Assert.True(player.GetComponent<WalkAnimation>().active);
+
+        Make("FireButton").AddComponent<FireButton>().player = player.gameObject;
+        GameObject.Find("FireButton").SendMessage("OnMouseDown");
+        Assert.NotNull(GameObject.Find("Shot(Clone)"));
+        Make("GravityButton").AddComponent<ChangeGravity>().player = player.gameObject;
+        GameObject.Find("GravityButton").SendMessage("OnMouseDown");
+        Assert.Equal(1, player.GetComponent<Gravity>().gravityForThisObject.y);
+        Assert.True(player.transform.up.y < -0.99f);
+    }
+
+    [Fact]
+    public void G3_GravityPullsAndGravityChangerFlipsEveryIntervalSignallingItsEnemy()
+    {
+        GameObject ball = Body("Ball");
+        ball.GetComponent<Rigidbody>().mass = 2;
+        Gravity pull = ball.AddComponent<Gravity>();
+        pull.gravityForThisObject = new Vector3(0, -1, 0);
+        pull.strengh = 10;
+        Engine.Frame(0.5f);
+        Assert.Equal(-5, ball.GetComponent<Rigidbody>().velocity.y, 3);
+
+        Make("Level1", "Level");
+        GameObject shooter = Body("Shooter");
+        shooter.AddComponent<Fire>();
+        ShootAnimation swing = shooter.AddComponent<ShootAnimation>();
+        swing.hand = Make("Hand", parent: shooter);
+        Limbs(shooter);
+        GravityChanger changer = Body("Changer").AddComponent<GravityChanger>();
+        changer.interval = 1;
+        changer.rotate = true;
+        changer.enemyToSignal = shooter;
+        Engine.Frame(0.25f);
+        Assert.Equal(9.8f, changer.strengh);
+        Engine.Frame(0.25f);
+        Assert.Equal(-9.8f, changer.strengh);
+        Assert.True(changer.transform.up.y < -0.99f);
+        Assert.True(swing.active);
+    }
+
+    [Fact]
+    public void G3_ForceChangeGravityFlipsOnceASecondAndSmartGravityOpposesThePlayer()
+    {
+        GameObject player = Body("Player", "Player");
+        Gravity pull = player.AddComponent<Gravity>();
+        pull.gravityForThisObject = new Vector3(0, -1, 0);
+        MainCamera(player);
+        GameObject pad = Body("Pad");
+        ForceChangeGravity force = pad.AddComponent<ForceChangeGravity>();
+        force.ActiveColor = Color.cyan;
+        force.InactiveColor = Color.white;
+        SmartGravityChange enemy = Body("Enemy", "Enemy").AddComponent<SmartGravityChange>();
+        enemy.direction = new Vector3(0, 1, 0);
+        enemy.rotate = true;
+        GravityChanger changer = Body("Changer").AddComponent<GravityChanger>();
+        changer.interval = 4;
+        Engine.Frame(0.5f);
+        Assert.Equal(1, pad.GetComponent<Renderer>().materials[0].color.r);
+        pad.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
+        Assert.Equal(-1, pull.gravityForThisObject.y);
+        Engine.Frame(0.6f);
+        Assert.Equal(0, pad.GetComponent<Renderer>().materials[0].color.r);
+        Assert.Equal(9.8f, enemy.strengh);
+        pad.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
+        pad.SendMessage("OnTriggerEnter", changer.GetComponent<Collider>());
+        Assert.Equal(1, pull.gravityForThisObject.y);
+        Assert.True(player.transform.up.y < -0.99f);
+        Assert.NotEqual(4, changer.count);
+        Engine.Frame(1.1f);
+        Assert.Equal(-9.8f, enemy.strengh);
+        Assert.True(enemy.transform.up.y < -0.99f);
+        pad.SendMessage("OnTriggerEnter", changer.GetComponent<Collider>());
+        Assert.Equal(4, changer.count);
+    }
+
+    [Fact]
+    public void G4_FireSpawnsAtItsMirroredOffsetWithItsGravityAndWaitsToRecharge()
+    {
+        Make("Level1", "Level");
+        GameObject gun = Body("Gun");
+        gun.transform.position = new Vector3(3, 0, 0);
+        Fire fire = gun.AddComponent<Fire>();
+        fire.shot = Shot(template: true).gameObject;
+        fire.offset = new Vector3(-1, 2, 0);
+        fire.gravity = new Vector3(0, -1, 0);
+        fire.rechargeTime = 0.5f;
+        FireIndicator indicator = gun.AddComponent<FireIndicator>();
+        indicator.On = Color.white;
+        Engine.Frame();
+        fire.shoot();
+        fire.shoot();
+        GameObject[] shots = GameObject.FindGameObjectsWithTag("PlayerShot");
+        Assert.Single(shots);
+        Assert.Equal(new Vector3(4, -2, 0), shots[0].transform.position);
+        Assert.Equal(-1, shots[0].GetComponent<Gravity>().gravityForThisObject.y);
+        Frames(30);
+        Assert.Equal(0.8f, gun.GetComponent<Renderer>().materials[0].color.r, 3);
+
+        gun.transform.localEulerAngles = new Vector3(0, 180, 0);
+        fire.ForceEnemyShot = true;
+        fire.shoot();
+        GameObject enemyShot = GameObject.FindGameObjectWithTag("Enemy");
+        Assert.Equal(2, enemyShot.transform.position.x, 3);
+        fire.FireChild = true;
+        fire.rechargeValue = 0;
+        fire.shoot();
+        Assert.Single(gun.transform.GetComponentsInChildren<MoveProjectile>());
+    }
+
+    [Fact]
+    public void G4_MoveProjectileEndsAtItsLifespanOrRangeAndScalesEnemyDamage()
+    {
+        PlayerPrefs.SetInt("Difficulty", 2);
+        MoveProjectile Flying(float lifespan, float range)
+        {
+            MoveProjectile shot = Shot();
+            shot.damageOnly = false;
+            shot.lifespan = lifespan;
+            shot.range = range;
+            return shot;
+        }
+        MoveProjectile brief = Flying(0.5f, 100), near = Flying(100, 1);
+        MoveProjectile enemy = Shot("Enemy", 2), steady = Shot("Enemy", 2);
+        steady.IgnoreDifficulty = true;
+        Frames(7);
+        Assert.True(brief != null);
+        Assert.True(near == null);
+        Assert.Equal(3, enemy.damage);
+        Assert.Equal(2, steady.damage);
+        Frames(20);
+        Assert.True(brief == null);
+
+        MoveProjectile touching = Shot();
+        touching.destroyOnTouch = true;
+        touching.particleOnDeath = Make("Spark");
+        Hit(touching, Body("Pickle", "Enemy"));
+        Hit(touching, Body("Hero", "Player"));
+        Engine.Frame();
+        Assert.True(touching != null);
+        Hit(touching, Body("Wall"));
+        Engine.Frame();
+        Assert.True(touching == null);
+        Assert.NotNull(GameObject.Find("Spark(Clone)"));
+    }
+
+    static EnemyStats Enemy(string name, float health)
+    {
+        EnemyStats enemy = Body(name, "Enemy").AddComponent<EnemyStats>();
+        enemy.health = health;
+        enemy.invincabilityTime = 0.1f;
+        enemy.invColor = Color.white;
+        return enemy;
+    }
+
+    [Fact]
+    public void G5_ShotsWearAnEnemyDownThroughItsImmunityAndItsDeathIsCounted()
+    {
+        PlayerPrefs.SetInt("Difficulty", 2);
+        MainCamera();
+        Image bar = Find<Image>("LifebarE");
+        bar.color = new Color(1, 0, 0);
+        EnemyStats pickle = Enemy("Pickle", 2);
+        Engine.Frame();
+        MoveProjectile shot = Shot();
+        shot.destroyOnHit = true;
+        Hit(pickle, shot.gameObject);
+        Hit(pickle, Shot().gameObject);
+        Assert.Equal(1, bar.color.g);
+        Engine.Frame();
+        Assert.Equal(2, pickle.health);
+        Assert.True(shot == null);
+        Assert.Equal(4, Find<Image>("LifebarEBG").rectTransform.sizeDelta.x, 3);
+        Assert.Equal(1, pickle.GetComponent<Renderer>().materials[0].color.g);
+        Frames(20);
+        Assert.True(bar.color.g < 0.9f);
+        Hit(pickle, Shot(damage: 2).gameObject);
+        Engine.Frame();
+        Assert.True(pickle == null);
+        Assert.Equal(1, PlayerPrefs.GetInt("KillCount"));
+        Assert.Equal(1, PlayerPrefs.GetInt("Achievement0"));
+    }
+
+    [Fact]
+    public void G5_WallsPiercingShotsHealersAndTheWaysAnEnemyDies()
+    {
+        GameObject camera = MainCamera();
+        PlayerPrefs.SetInt("Difficulty", 1);
+        PlayerPrefs.SetInt("Shout", 1);
+        PlayerPrefs.SetFloat("VoiceoverVolume", 0.3f);
+        Engine.AddAsset("Ah", new AudioClip());
+        EnemyStats wall = Enemy("Pickle Wall", 5), shield = Enemy("HoloShield", 5), armoured = Enemy("Armoured", 3);
+        EnemyStats healer = Enemy("Healer", 1), dummy = Enemy("Dummy", 1), healed = Enemy("Healed", 2);
+        wall.indestructible = shield.indestructible = dummy.RestartOnDeath = true;
+        healer.pickleWall = wall.gameObject;
+        Heal heal = Make("Healing").AddComponent<Heal>();
+        heal.amount = 1;
+        Engine.Frame();
+        Hit(shield, Shot().gameObject);
+        Hit(wall, Shot().gameObject);
+        Assert.Equal(1, PlayerPrefs.GetInt("HoloShieldsAttacked"));
+        Assert.Equal(5, shield.health);
+        Hit(armoured, Shot().gameObject);
+        MoveProjectile piercing = Shot();
+        piercing.ignoreInvincible = true;
+        Hit(armoured, piercing.gameObject);
+        Assert.Equal(1, armoured.health);
+        Assert.Equal(0, piercing.damage);
+        Hit(healer, Shot().gameObject);
+        Hit(dummy, Shot().gameObject);
+        healed.health = 1.5f;
+        heal.gameObject.SendMessage("OnTriggerEnter", healed.GetComponent<Collider>());
+        Frames(3, 0.25f);
+        Assert.Equal(1, PlayerPrefs.GetInt("KillCount"));
+        Assert.Equal(1, PlayerPrefs.GetInt("HealerKillCount"));
+        Assert.Equal(4, wall.health);
+        Assert.Equal(0.3f, camera.GetComponent<AudioSource>().volume);
+        Assert.True(dummy.GetComponent<Fade>().restartOnDeath);
+        Assert.Equal(1.75f, healed.health);
+        Assert.Equal(1.75f, healed.maxHealth);
+    }
+
+    [Fact]
+    public void G5_AWinEnemysDeathSlowsTimeFadesItAndWins()
+    {
+        PlayerStats player = Level();
+        EnemyStats boss = Enemy("Boss", 1);
+        boss.gameObject.AddComponent<Win>().nextLevel = 3;
+        Engine.Frame();
+        Hit(boss, Shot(damage: 2).gameObject);
+        Engine.Frame();
+        Assert.Equal(0.2f, Time.timeScale);
+        Assert.False(player.enabled);
+        Assert.True(boss == null);
+        Frames(20, 0.25f);
+        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(3, PlayerPrefs.GetInt("Level"));
+        Assert.Equal("Level3", SceneLoader.SceneToLoad);
+    }
+
+    [Fact]
+    public void G6_AnEnemyShotHurtsKnocksBackAndFlashesThenImmunityHolds()
+    {
+        PlayerStats player = Level(maxSpeed: 2);
+        Image bar = Find<Image>("LifebarP");
+        bar.color = bar.GetComponent<Lifebar>().BaseColor = new Color(1, 0, 0);
+        Hit(player, Shot("EnemyShot", 3).gameObject, "OnCollisionStay");
+        Assert.Equal(7, player.health);
+        Assert.Equal(-16, player.GetComponent<Rigidbody>().velocity.x, 3);
+        Assert.Equal(1, bar.color.g);
+        Hit(player, Shot("EnemyShot", 3).gameObject, "OnCollisionStay");
+        Engine.Frame();
+        Assert.Equal(7, player.health);
+        Assert.Equal(0.5f, player.GetComponent<Renderer>().materials[0].color.b, 3);
+        Assert.Equal(14, bar.rectTransform.sizeDelta.x);
+        Frames(50);
+        Hit(player, Shot("Damager", 3).gameObject, "OnCollisionStay");
+        Assert.Equal(4, player.health);
+    }
+
+    [Fact]
+    public void G6_DeathFadesForARestartAndCountsUnlessTheCheatHolds()
+    {
+        PlayerStats player = Level();
+        PlayerPrefs.SetString("Cheater", "78ddF3298VFFD@@fhf^d290");
+        player.health = 0;
+        Engine.Frame();
+        Assert.Null(player.GetComponent<Fade>());
+        PlayerPrefs.SetString("Cheater", "");
+        Frames(2);
+        Assert.True(player.GetComponent<Fade>().SmartRestartOnDeath);
+        Assert.Equal("DestroyMe", GameObject.FindGameObjectWithTag("Level").name);
+        Assert.Equal(1, PlayerPrefs.GetInt("DeathCount"));
+        Assert.Equal(1, PlayerPrefs.GetInt("Achievement3"));
+    }
+
+    [Fact]
+    public void G6_IceSlowsToHalfSpeedThenDrainsHealthAndMarksOnlyTheFreezingDeath()
+    {
+        PlayerStats player = Level(maxSpeed: 2);
+        GameObject ice = Body("Icicle", "Ice");
+        ice.AddComponent<SlowOnTouch>().SlowFactor = 0.5f;
+        NewerMove move = Find<NewerMove>("Main Camera");
+        void Touch() => player.gameObject.SendMessage("OnTriggerStay", ice.GetComponent<Collider>());
+        Engine.Frame(0.25f);
+        Touch();
+        Assert.Equal(2 * Mathf.Pow(0.5f, 0.25f), move.maxSpeed, 3);
+        for (int i = 0; i < 10 && player.health == 10; i++)
+        {
+            Engine.Frame(0.25f);
+            Touch();
+        }
+        Assert.Equal(1, move.maxSpeed);
+        Assert.Equal(9.75f, player.health);
+        player.health = -1;
+        Touch();
+        Assert.Equal(0, PlayerPrefs.GetInt("KilledByFreezer"));
+        player.health = 0.2f;
+        Touch();
+        Assert.Equal(1, PlayerPrefs.GetInt("KilledByFreezer"));
+    }
+
+    [Fact]
+    public void G6_HealOnTouchAndAFriendWithoutControlsStillDies()
+    {
+        PlayerStats player = Level();
+        player.health = 5;
+        HealOnTouch heart = Body("Heart").AddComponent<HealOnTouch>();
+        heart.healAmount = 3;
+        heart.gameObject.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
+        PlayerStats friend = Body("Friend").AddComponent<PlayerStats>();
+        friend.notAPlayer = true;
+        Engine.Frame();
+        Assert.Equal(8, player.health);
+        Assert.True(heart == null);
+        Assert.NotNull(friend.GetComponent<Fade>());
+    }
+
+    [Fact]
+    public void G7_APlayersFadeRestoresTheMarkedLevelFromResources()
+    {
+        SceneManager.LoadScene("Level1");
+        Engine.Frame();
+        GameObject prefab = Make("Level1", "Level");
+        Make("Pickle", parent: prefab);
+        Engine.AddAsset("Levels\\Level1", prefab);
+        GameObject old = Make("OldPickle", parent: Make("DestroyMe", "Level"));
+        Fade fade = Body("Player", "Player").AddComponent<Fade>();
+        fade.speed = 10;
+        fade.SmartRestartOnDeath = fade.makeTransperent = fade.expand = true;
+        fade.expandSpeed = 2;
+        Engine.Frame(0.05f);
+        Material material = fade.GetComponent<Renderer>().materials[0];
+        Assert.Equal(0.5f, material.color.a, 3);
+        Assert.Equal(3000, material.renderQueue);
+        Assert.True(material.IsKeywordEnabled("_ALPHABLEND_ON"));
+        Assert.Equal(1.1f, fade.transform.localScale.x, 3);
+        Engine.Frame(0.05f);
+        Assert.True(old == null);
+        Assert.Equal("Level1", GameObject.FindGameObjectWithTag("Level").name);
+        Assert.NotNull(GameObject.Find("Pickle"));
+        Engine.Frame();
+        Assert.True(fade == null);
+    }
+
+    [Fact]
+    public void G7_WinsAreCountedOnDeathAndPvPResetRestoresTheSettings()
+    {
+        PlayerPrefs.SetInt("NumberOfPlayers", 1);
+        PlayerPrefs.SetInt("Difficulty", 2);
+        PlayerPrefs.SetInt("Player1Wins", 3);
+        GameObject arena = Inactive("Arena");
+        arena.AddComponent<PvPReset>();
+        arena.SetActive(true);
+        Assert.Equal(2, PlayerPrefs.GetInt("NumberOfPlayers"));
+        Assert.Equal(1, PlayerPrefs.GetInt("Difficulty"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Player1Wins"));
+        int loads = 0;
+        SceneManager.sceneLoaded += (scene, mode) => loads++;
+        SceneManager.LoadScene("PVP1");
+        Engine.Frame();
+        Assert.Equal(1, PlayerPrefs.GetInt("NumberOfPlayers"));
+        Assert.Equal(2, PlayerPrefs.GetInt("Difficulty"));
+
+        Fade Dying(string name)
+        {
+            Fade dying = Body(name).AddComponent<Fade>();
+            dying.speed = 100;
+            return dying;
+        }
+        Dying("Player1").SmartRestartOnDeath = true;
+        Engine.Frame();
+        Assert.Equal(1, PlayerPrefs.GetInt("Player2Wins"));
+        Assert.Equal(2, loads);
+        Dying("Player2").restartOnDeath = true;
+        Engine.Frame();
+        Assert.Equal(1, PlayerPrefs.GetInt("Player1Wins"));
+        Assert.Equal(3, loads);
+        Fade boss = Dying("Boss");
+        boss.restartOnDeath = true;
+        boss.gameObject.AddComponent<Win>().nextLevel = 4;
+        Engine.Frame();
+        Assert.Equal("Level4", SceneLoader.SceneToLoad);
+        Assert.Equal(1, PlayerPrefs.GetInt("Player1Wins"));
+    }
+}
