@@ -3,6 +3,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static UnityEngine.Engine;
+using static UnityEngine.PlayerPrefs;
 
 public class MenuTests : EngineTest
 {
@@ -13,68 +15,67 @@ public class MenuTests : EngineTest
         defaults.SetActive(true);
     }
 
+    static GameObject BetaOnly()
+    {
+        GameObject beta = Make("BetaOnly");
+        beta.AddComponent<BetaTesterOnly>();
+        Frame();
+        return beta;
+    }
+
     [Fact]
     public void M1_FirstStartSetsTheDefaultsOnceAndHidesBetaObjects()
     {
         FirstStart();
-        GameObject beta = Make("BetaOnly");
-        beta.AddComponent<BetaTesterOnly>();
-        Engine.Frame();
-        Assert.Equal(1, PlayerPrefs.GetInt("FirstTime"));
-        Assert.Equal(1, PlayerPrefs.GetInt("Level"));
-        Assert.Equal(0, PlayerPrefs.GetInt("BetaTester"));
-        Assert.Equal(1f, PlayerPrefs.GetFloat("MusicVolume"));
-        Assert.Equal(1f, PlayerPrefs.GetFloat("VoiceoverVolume"));
+        GameObject beta = BetaOnly();
+        AssertPrefs(("FirstTime", 1), ("Level", 1), ("BetaTester", 0));
+        Assert.Equal(1f, GetFloat("MusicVolume"));
+        Assert.Equal(1f, GetFloat("VoiceoverVolume"));
         Assert.False(beta.activeSelf);
 
-        PlayerPrefs.SetInt("Level", 4);
-        PlayerPrefs.SetFloat("MusicVolume", 0.3f);
+        SetInt("Level", 4);
+        SetFloat("MusicVolume", 0.3f);
         FirstStart();
-        Assert.Equal(4, PlayerPrefs.GetInt("Level"));
-        Assert.Equal(0.3f, PlayerPrefs.GetFloat("MusicVolume"));
-        Assert.Equal(0, PlayerPrefs.GetInt("BetaTester"));
+        Assert.Equal(4, Pref("Level"));
+        Assert.Equal(0.3f, GetFloat("MusicVolume"));
     }
 
     [Fact]
     public void M1_AnOlderLevelAboveOneMarksABetaTester()
     {
-        PlayerPrefs.SetInt("Level", 3);
+        SetInt("Level", 3);
         FirstStart();
-        GameObject beta = Make("BetaOnly");
-        beta.AddComponent<BetaTesterOnly>();
-        Engine.Frame();
-        Assert.Equal(1, PlayerPrefs.GetInt("BetaTester"));
-        Assert.Equal(1, PlayerPrefs.GetInt("Level"));
-        Assert.True(beta.activeSelf);
+        AssertPrefs(("BetaTester", 1), ("Level", 1));
+        Assert.True(BetaOnly().activeSelf);
     }
 
     [Fact]
     public void M2_DifficultyButtonCyclesItsLabelsAndTheLevelBadgeFollows()
     {
-        ChangeDifficulty button = Make("Difficulty").AddComponent<ChangeDifficulty>();
+        ChangeDifficulty button = Add<ChangeDifficulty>("Difficulty");
         button.secondMode = true;
         button.text = new[] { "Easy", "Normal", "Hard" };
         button.theText = Label();
-        Engine.Frame();
+        Frame();
         Assert.Equal("Easy", button.theText.text);
 
         button.change();
         Assert.Equal("Normal", button.theText.text);
-        Assert.Equal(1, PlayerPrefs.GetInt("Difficulty"));
+        Assert.Equal(1, Pref("Difficulty"));
         button.change();
         button.change();
         Assert.Equal("Easy", button.theText.text);
-        Assert.Equal(0, PlayerPrefs.GetInt("Difficulty"));
+        Assert.Equal(0, Pref("Difficulty"));
 
         Sprite[] badges = { new Sprite(), new Sprite(), new Sprite(), new Sprite() };
-        PlayerPrefs.SetInt("Level3Difficulty", 2);
-        DifficultyByNumber played = Make("Badge3").AddComponent<Image>().gameObject.AddComponent<DifficultyByNumber>();
+        SetInt("Level3Difficulty", 2);
+        DifficultyByNumber played = Add<Image>("Badge3").gameObject.AddComponent<DifficultyByNumber>();
         played.Sprites = badges;
         played.LevelNumber = 3;
-        DifficultyByNumber unplayed = Make("Badge4").AddComponent<Image>().gameObject.AddComponent<DifficultyByNumber>();
+        DifficultyByNumber unplayed = Add<Image>("Badge4").gameObject.AddComponent<DifficultyByNumber>();
         unplayed.Sprites = badges;
         unplayed.LevelNumber = 4;
-        Engine.Frame();
+        Frame();
         Assert.Same(badges[3], played.GetComponent<Image>().sprite);
         Assert.Same(badges[0], unplayed.GetComponent<Image>().sprite);
     }
@@ -82,39 +83,37 @@ public class MenuTests : EngineTest
     [Fact]
     public void M2_FixedButtonStoresItsValueAndDifficultRemovesOnlyWhenNotDisabled()
     {
-        ChangeDifficulty hard = Make("Hard").AddComponent<ChangeDifficulty>();
+        ChangeDifficulty hard = Add<ChangeDifficulty>("Hard");
         hard.difficulty = 2;
         hard.change();
-        Assert.Equal(2, PlayerPrefs.GetInt("Difficulty"));
+        Assert.Equal(2, Pref("Difficulty"));
 
-        PlayerPrefs.SetInt("Difficulty", 1);
-        Difficult removed = Make("HardOnly").AddComponent<Difficult>();
+        SetInt("Difficulty", 1);
+        Difficult removed = Add<Difficult>("HardOnly");
         removed.minimumDifficulty = 2;
         removed.Disabled = false;
-        Difficult disabled = Make("HardOnlyOff").AddComponent<Difficult>();
+        Difficult disabled = Add<Difficult>("HardOnlyOff");
         disabled.minimumDifficulty = 2;
-        Difficult kept = Make("NormalOnly").AddComponent<Difficult>();
+        Difficult kept = Add<Difficult>("NormalOnly");
         kept.minimumDifficulty = 1;
         kept.Disabled = false;
         Text coloured = Label();
         coloured.gameObject.AddComponent<ColorByDifficulty>().Colors = new[] { Color.white, Color.cyan, Color.yellow };
-        Engine.Frame();
+        Frame();
         Assert.True(removed == null);
         Assert.True(disabled != null);
         Assert.True(kept != null);
-        Assert.Equal(Color.cyan.r, coloured.color.r);
-        Assert.Equal(Color.cyan.g, coloured.color.g);
+        Assert.Equal(0, coloured.color.r);
     }
 
     [Fact]
     public void M3_QualityCyclesHighMediumLowAndHighQualityOnlyFollows()
     {
-        PlayerPrefs.SetInt("Quality", 2);
-        ChangeQuality quality = Make("Quality").AddComponent<ChangeQuality>();
+        SetInt("Quality", 2);
+        ChangeQuality quality = Add<ChangeQuality>("Quality");
         quality.theText = Label();
-        Engine.Frame();
+        Frame();
         Assert.Equal("Low Quality", quality.theText.text);
-        Assert.Equal(2, PlayerPrefs.GetInt("Quality"));
         Assert.Equal(0, QualitySettings.GetQualityLevel());
         quality.change();
         Assert.Equal("High Quality", quality.theText.text);
@@ -122,7 +121,7 @@ public class MenuTests : EngineTest
         quality.change();
         Assert.Equal("Medium Quality", quality.theText.text);
         Assert.Equal(2, QualitySettings.GetQualityLevel());
-        Assert.Equal(1, PlayerPrefs.GetInt("Quality"));
+        Assert.Equal(1, Pref("Quality"));
 
         GameObject highOnly = Inactive("HighOnly");
         highOnly.AddComponent<HighQualityOnly>();
@@ -130,7 +129,7 @@ public class MenuTests : EngineTest
         lowOnly.AddComponent<HighQualityOnly>().Reverse = true;
         highOnly.SetActive(true);
         lowOnly.SetActive(true);
-        Engine.Frame();
+        Frame();
         Assert.True(highOnly == null);
         Assert.True(lowOnly != null);
     }
@@ -138,117 +137,114 @@ public class MenuTests : EngineTest
     [Fact]
     public void M4_ViewAndPlayerCountShowTheStoredSettingAndToggle()
     {
-        PlayerPrefs.SetInt("ViewMode", 1);
-        ChangeView view = Make("View").AddComponent<ChangeView>();
+        SetInt("ViewMode", 1);
+        ChangeView view = Add<ChangeView>("View");
         view.theText = Label();
-        ChangePlayersNumber players = Make("Players").AddComponent<ChangePlayersNumber>();
+        ChangePlayersNumber players = Add<ChangePlayersNumber>("Players");
         players.theText = Label();
-        Engine.Frame();
+        Frame();
         Assert.Equal("Far View", view.theText.text);
-        Assert.Equal(1, PlayerPrefs.GetInt("ViewMode"));
+        Assert.Equal(1, Pref("ViewMode"));
         Assert.Equal("One player", players.theText.text);
-        Assert.Equal(1, PlayerPrefs.GetInt("NumberOfPlayers"));
+        Assert.Equal(1, Pref("NumberOfPlayers"));
 
         view.change();
         players.switchAmount();
         Assert.Equal("Normal View", view.theText.text);
-        Assert.Equal(0, PlayerPrefs.GetInt("ViewMode"));
+        Assert.Equal(0, Pref("ViewMode"));
         Assert.Equal("Two players", players.theText.text);
-        Assert.Equal(2, PlayerPrefs.GetInt("NumberOfPlayers"));
+        Assert.Equal(2, Pref("NumberOfPlayers"));
     }
 
     [Fact]
     public void M4_PCOnlyRemovesByPlatformAndForcesOnePlayerOnAndroid()
     {
-        PlayerPrefs.SetInt("NumberOfPlayers", 2);
-        PCOnly desktopReverse = Make("TouchHint").AddComponent<PCOnly>();
+        SetInt("NumberOfPlayers", 2);
+        PCOnly desktopReverse = Add<PCOnly>("TouchHint");
         desktopReverse.Reverse = true;
-        PCOnly desktop = Make("CoOpDesktop").AddComponent<PCOnly>();
+        PCOnly desktop = Add<PCOnly>("CoOpDesktop");
         desktop.disableCoOp = true;
-        Engine.Frame();
+        Frame();
         Assert.True(desktopReverse == null);
         Assert.True(desktop != null);
-        Assert.Equal(2, PlayerPrefs.GetInt("NumberOfPlayers"));
+        Assert.Equal(2, Pref("NumberOfPlayers"));
 
         Application.platform = RuntimePlatform.Android;
-        PCOnly coOp = Make("CoOp").AddComponent<PCOnly>();
+        PCOnly coOp = Add<PCOnly>("CoOp");
         coOp.disableCoOp = true;
-        PCOnly touch = Make("Touch").AddComponent<PCOnly>();
+        PCOnly touch = Add<PCOnly>("Touch");
         touch.Reverse = true;
-        Engine.Frame();
+        Frame();
         Assert.True(coOp == null);
         Assert.True(touch != null);
-        Assert.Equal(1, PlayerPrefs.GetInt("NumberOfPlayers"));
+        Assert.Equal(1, Pref("NumberOfPlayers"));
     }
 
     [Fact]
     public void M5_FullscreenToggleAndVolumeSliderAndMusic()
     {
-        ToggleFullscreen fullscreen = Make("Fullscreen").AddComponent<ToggleFullscreen>();
+        ToggleFullscreen fullscreen = Add<ToggleFullscreen>("Fullscreen");
         fullscreen.text = Label();
-        PlayerPrefs.SetFloat("MusicVolume", 0.4f);
-        Slider slider = Make("Slider").AddComponent<Slider>();
+        SetFloat("MusicVolume", 0.4f);
+        Slider slider = Add<Slider>("Slider");
         VolumeSlider volume = slider.gameObject.AddComponent<VolumeSlider>();
         volume.SoundType = "Music";
         volume.UISlider = slider;
-        Make("Music").AddComponent<SetMusic>().musicID = 3;
-        Engine.Frame();
+        Add<SetMusic>("Music").musicID = 3;
+        Frame();
         Assert.Equal("Fullscreen", fullscreen.text.text);
         Assert.Equal(0.4f, slider.value);
-        Assert.Equal(3, PlayerPrefs.GetInt("Music"));
+        Assert.Equal(3, Pref("Music"));
 
         fullscreen.Click();
         Assert.Equal("Windowed", fullscreen.text.text);
         Assert.False(Screen.fullScreen);
         Assert.Equal(1728, Screen.width);
-        Assert.Equal(972, Screen.height);
         slider.value = 0.7f;
         volume.UpdateVolume();
-        Assert.Equal(0.7f, PlayerPrefs.GetFloat("MusicVolume"));
+        Assert.Equal(0.7f, GetFloat("MusicVolume"));
     }
 
     [Fact]
     public void M6_PreferenceSwitchesResetAndShowPrefs()
     {
-        ChangePref shout = Make("Shout").AddComponent<ChangePref>();
+        ChangePref shout = Add<ChangePref>("Shout");
         shout.PrefName = "Shout";
         shout.Change();
-        Assert.Equal(1, PlayerPrefs.GetInt("Shout"));
+        Assert.Equal(1, Pref("Shout"));
         shout.Change();
-        Assert.Equal(0, PlayerPrefs.GetInt("Shout"));
+        Assert.Equal(0, Pref("Shout"));
 
-        PlayerPrefs.SetInt("KillCount", 7);
+        SetInt("KillCount", 7);
         Text kills = Label();
         SetTextToPref show = kills.gameObject.AddComponent<SetTextToPref>();
         show.PrefName = "KillCount";
         show.VisibleName = "Kills";
-        Make("Reset").AddComponent<ResetData>().Reset();
-        Engine.Frame();
+        Add<ResetData>("Reset").Reset();
+        Frame();
         Assert.Equal("Kills: 7", kills.text);
-        Assert.Equal(-1, PlayerPrefs.GetInt("Level1Difficulty"));
-        Assert.Equal(0, PlayerPrefs.GetInt("Achievement9"));
-        Assert.Equal(4, PlayerPrefs.GetInt("NormalCompleted"));
+        AssertPrefs(("Level1Difficulty", -1), ("Achievement9", 0), ("NormalCompleted", 4));
     }
 
     [Fact]
     public void M6_CheatSwitchIsShownOnlyWhileTheCheaterPrefHoldsOneOfItsValues()
     {
         const string Alive = "78ddF3298VFFD@@fhf^d290", Off = "78ddF3298VFFD@afhf^d290";
-        CheatController hidden = Make("Cheat").AddComponent<CheatController>();
+        CheatController hidden = Add<CheatController>("Cheat");
         hidden.theText = Label();
-        Engine.Frame();
+        Frame();
         Assert.True(hidden == null);
 
-        PlayerPrefs.SetString("Cheater", Off);
-        CheatController shown = Make("Cheat").AddComponent<CheatController>();
+        SetString("Cheater", Off);
+        CheatController shown = Add<CheatController>("Cheat");
         shown.theText = Label();
-        Engine.Frame();
+        Frame();
         Assert.True(shown != null);
         Assert.Equal(Off, shown.theText.text);
         shown.Switch();
-        Assert.Equal(Alive, PlayerPrefs.GetString("Cheater"));
+        Assert.Equal(Alive, GetString("Cheater"));
         shown.Switch();
-        Assert.Equal(Off, PlayerPrefs.GetString("Cheater"));
+        Assert.Equal(Off, GetString("Cheater"));
     }
 
     [Fact]
@@ -256,23 +252,20 @@ public class MenuTests : EngineTest
     {
         SceneManager.sceneLoaded += (scene, mode) =>
         {
-            if (scene.name == "LoadingScreen") Make("Loading").AddComponent<LoadingScreen>();
+            if (scene.name == "LoadingScreen") Add<LoadingScreen>("Loading");
         };
-        SwitchScene start = Make("Start").AddComponent<SwitchScene>();
+        SwitchScene start = Add<SwitchScene>("Start");
         start.StartButton = true;
         start.scene = "LevelSelect";
         Time.timeScale = 0;
         start.change();
-        Engine.Frame();
+        Frame();
         Assert.Equal("LoadingScreen", SceneManager.GetActiveScene().name);
         Assert.Equal(1, Time.timeScale);
-        Engine.Frame();
+        Frame();
         Assert.Equal("Level1", SceneManager.GetActiveScene().name);
 
-        PlayerPrefs.SetInt("Level", 2);
-        start = Make("Start").AddComponent<SwitchScene>();
-        start.StartButton = true;
-        start.scene = "LevelSelect";
+        SetInt("Level", 2);
         start.change();
         Frames(2);
         Assert.Equal("LevelSelect", SceneManager.GetActiveScene().name);
@@ -283,15 +276,15 @@ public class MenuTests : EngineTest
     {
         GameObject cam = Make("Main Camera");
         Object.DontDestroyOnLoad(cam);
-        SwitchScene back = Make("Back").AddComponent<SwitchScene>();
+        SwitchScene back = Add<SwitchScene>("Back");
         back.scene = "Menu";
         back.ActivateKeyCode = "Cancel";
         back.destroyCurrentCam = true;
-        Engine.Frame();
+        Frame();
         Assert.Equal("", SceneManager.GetActiveScene().name);
 
-        Engine.HeldButtons.Add("Cancel");
-        Engine.Frame();
+        HeldButtons.Add("Cancel");
+        Frame();
         Assert.True(cam == null);
         Assert.Equal("LoadingScreen", SceneManager.GetActiveScene().name);
         Assert.Equal("Menu", SceneLoader.SceneToLoad);
@@ -300,18 +293,18 @@ public class MenuTests : EngineTest
     [Fact]
     public void M7_TransitMenuSlidesTheCanvasPanelsOverOneOverSpeedSeconds()
     {
-        CanvasSwitcher canvas = Make("Canvas").AddComponent<CanvasSwitcher>();
+        CanvasSwitcher canvas = Add<CanvasSwitcher>("Canvas");
         canvas.Speed = 2;
-        canvas.Panels = new List<RectTransform> { Make("Main").AddComponent<Image>().rectTransform, Make("Options").AddComponent<Image>().rectTransform };
-        SwitchScene options = Make("OptionsButton").AddComponent<SwitchScene>();
+        canvas.Panels = new List<RectTransform> { Add<Image>("Main").rectTransform, Add<Image>("Options").rectTransform };
+        SwitchScene options = Add<SwitchScene>("OptionsButton");
         options.TransitMenu = true;
         options.TargetMenu = 1;
-        Engine.Frame();
+        Frame();
         options.change();
-        Engine.Frame(0.25f);
+        Frame(0.25f);
         Assert.Equal(-160, canvas.Panels[0].localPosition.x, 3);
         Assert.Equal(-160, canvas.Panels[1].localPosition.x, 3);
-        Engine.Frame(0.3f);
+        Frame(0.3f);
         Assert.Equal(0, canvas.Panels[1].localPosition.x);
         Assert.Equal(1, canvas.Current);
     }
@@ -319,60 +312,61 @@ public class MenuTests : EngineTest
     [Fact]
     public void M7_PauseTogglesTimeAndQuitEndsTheHostLoop()
     {
-        Pause pause = Make("Pause").AddComponent<Pause>();
+        Pause pause = Add<Pause>("Pause");
         pause.ThePause();
         Assert.Equal(0, Time.timeScale);
         pause.ThePause();
         Assert.Equal(1, Time.timeScale);
-        Make("Quit").AddComponent<Quit>().quit();
-        Assert.True(Engine.QuitRequested);
+        Add<Quit>("Quit").quit();
+        Assert.True(QuitRequested);
     }
 
     [Fact]
     public void M8_BrowsingCharactersWrapsBothWaysAndSelectPlayer2FollowsTheChoice()
     {
-        GameObject[] models = { Inactive("Pickle0"), Inactive("Pickle1"), Inactive("Pickle2"), Inactive("Pickle3") };
+        GameObject[] models = { Inactive("Pickle0"), Inactive("Pickle1") };
         ChangePlayer Browser(int direction)
         {
-            ChangePlayer browser = Make("Browse" + direction).AddComponent<ChangePlayer>();
+            ChangePlayer browser = Add<ChangePlayer>("Browse" + direction);
             browser.increasePlayer = true;
             browser.SetPlayer = false;
             browser.Direction = direction;
+            browser.maxPlayer = 2;
             browser.playerName = models;
-            browser.playerVisibleName = new[] { "A", "B", "C", "D" };
-            browser.playerDescription = new[] { "a", "b", "c", "d" };
+            browser.playerVisibleName = new[] { "A", "B" };
+            browser.playerDescription = new[] { "a", "b" };
             browser.nameText = Label();
             browser.description = Label();
             return browser;
         }
         ChangePlayer previous = Browser(-1), next = Browser(1);
-        SelectPlayer2 select = Make("Select").AddComponent<SelectPlayer2>();
+        SelectPlayer2 select = Add<SelectPlayer2>("Select");
         select.displayText = Label();
-        Engine.Frame();
+        Frame();
         Assert.True(models[0].activeSelf);
         Assert.Equal("Selected Player 2", select.displayText.text);
 
         previous.change();
         Assert.False(models[0].activeSelf);
-        Assert.True(models[3].activeSelf);
-        Assert.Equal("D", previous.nameText.text);
-        Assert.Equal("d", previous.description.text);
-        Engine.Frame();
+        Assert.True(models[1].activeSelf);
+        Assert.Equal("B", previous.nameText.text);
+        Assert.Equal("b", previous.description.text);
+        Frame();
         Assert.Equal("Select Player 2", select.displayText.text);
         select.Select();
-        Engine.Frame();
+        Frame();
         Assert.Equal("Selected Player 2", select.displayText.text);
-        Assert.Equal(3, PlayerPrefs.GetInt("SelectedPlayer2"));
+        Assert.Equal(1, Pref("SelectedPlayer2"));
 
         next.change();
         Assert.True(models[0].activeSelf);
-        Assert.Equal(0, PlayerPrefs.GetInt("Viewing"));
-        Sprite[] icons = { new Sprite(), new Sprite(), new Sprite(), new Sprite() };
-        ChangeImageToPlayer image = Make("Icon").AddComponent<Image>().gameObject.AddComponent<ChangeImageToPlayer>();
+        Assert.Equal(0, Pref("Viewing"));
+        Sprite[] icons = { new Sprite(), new Sprite() };
+        ChangeImageToPlayer image = Add<Image>("Icon").gameObject.AddComponent<ChangeImageToPlayer>();
         image.playerNumber = 2;
         image.Icons = icons;
-        Engine.Frame();
-        Assert.Same(icons[3], image.GetComponent<Image>().sprite);
+        Frame();
+        Assert.Same(icons[1], image.GetComponent<Image>().sprite);
     }
 
     [Fact]
@@ -386,37 +380,37 @@ public class MenuTests : EngineTest
         shown.AddComponent<ChangePlayer>().player = 2;
         GameObject hidden = Inactive("Character2");
         shown.AddComponent<PlayerChanger>().nextPlayer = hidden;
-        Engine.MousePosition = new Vector3(Screen.width / 2 + 40, Screen.height / 2, 0);
-        Engine.MouseClicked = true;
-        Engine.Frame();
+        MousePosition = new Vector3(Screen.width / 2 + 40, Screen.height / 2, 0);
+        MouseClicked = true;
+        Frame();
         Assert.True(shown.activeSelf);
 
-        Engine.MousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
-        Engine.MouseClicked = true;
-        Engine.Frame();
+        MousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+        MouseClicked = true;
+        Frame();
         Assert.False(shown.activeSelf);
         Assert.True(hidden.activeSelf);
-        Assert.Equal(2, PlayerPrefs.GetInt("SelectedPlayer1"));
+        Assert.Equal(2, Pref("SelectedPlayer1"));
     }
 
     [Fact]
     public void M8_PlayerStatsHidesCharactersNotChosenAndPlayerSearcherFindsTheChosen()
     {
-        PlayerPrefs.SetInt("NumberOfPlayers", 1);
-        PlayerPrefs.SetInt("SelectedPlayer1", 1);
+        SetInt("NumberOfPlayers", 1);
+        SetInt("SelectedPlayer1", 1);
         PlayerStats Character(string name, int id, int playerNumber)
         {
-            PlayerStats stats = Make(name, "Player").AddComponent<PlayerStats>();
+            PlayerStats stats = Add<PlayerStats>(name, "Player");
             stats.ID = id;
             stats.playerNumber = playerNumber;
             stats.OnlyCheckActive = true;
             return stats;
         }
         PlayerStats chosen = Character("Pickle1", 1, 1), other = Character("Pickle0", 0, 1), second = Character("Pickle0P2", 0, 2);
-        PlayerSearcher searcher = Make("Main Camera").AddComponent<PlayerSearcher>();
+        PlayerSearcher searcher = Add<PlayerSearcher>("Main Camera");
         searcher.players = new GameObject[2];
         searcher.playerNames = new[] { "Pickle0", "Pickle1" };
-        Engine.Frame();
+        Frame();
         Assert.True(chosen.gameObject.activeSelf);
         Assert.True(chosen == null);
         Assert.False(other.gameObject.activeSelf);

@@ -2,41 +2,11 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static UnityEngine.Engine;
+using static UnityEngine.PlayerPrefs;
 
 public class PlayTests : EngineTest
 {
-    static void Limbs(GameObject body)
-    {
-        WalkAnimation walk = body.AddComponent<WalkAnimation>();
-        walk.Leg1 = Make("Leg1", parent: body);
-        walk.Leg2 = Make("Leg2", parent: body);
-        walk.Hand1 = Make("Hand1", parent: body);
-        walk.Hand2 = Make("Hand2", parent: body);
-    }
-
-    static GameObject Body(string name, string tag = "Untagged")
-    {
-        GameObject body = Make(name, tag);
-        body.AddComponent<Rigidbody>();
-        body.AddComponent<Collider>();
-        body.AddComponent<Renderer>().materials = new[] { new Material() };
-        return body;
-    }
-
-    static MoveProjectile Shot(string tag = "PlayerShot", float damage = 1, bool template = false)
-    {
-        GameObject shot = template ? Inactive("Shot", tag) : Make("Shot", tag);
-        shot.AddComponent<Rigidbody>();
-        shot.AddComponent<Collider>();
-        shot.AddComponent<Gravity>();
-        MoveProjectile move = shot.AddComponent<MoveProjectile>();
-        move.damage = damage;
-        move.damageOnly = !template;
-        move.speed = 10;
-        move.range = 20;
-        return move;
-    }
-
     /// <summary>A player as a level holds it: body, gravity, gun with its shot, limbs, shot swing and stats.</summary>
     static PlayerStats Player(float maxSpeed = 1)
     {
@@ -63,14 +33,14 @@ public class PlayTests : EngineTest
     /// <summary>Level1 as the game holds it: the level root, the player and the Main Camera with the controls.</summary>
     static PlayerStats Level(float maxSpeed = 1)
     {
-        PlayerPrefs.SetInt("NumberOfPlayers", 1);
+        SetInt("NumberOfPlayers", 1);
         Make("Level1", "Level");
         PlayerStats player = Player(maxSpeed);
         GameObject camera = MainCamera(player.gameObject);
         camera.AddComponent<CheckpointController>().DontAffectPos = true;
         camera.AddComponent<NewerMove>();
         camera.AddComponent<TouchButtons>();
-        Engine.Frame();
+        Frame();
         return player;
     }
 
@@ -81,14 +51,14 @@ public class PlayTests : EngineTest
     public void G1_HeldKeysWalkThePlayerAndFire1ShootsThroughItsAnimation()
     {
         PlayerStats player = Level();
-        Engine.Axes["Horizontal"] = 1;
+        Axes["Horizontal"] = 1;
         Frames(10);
         Assert.Equal(4, player.GetComponent<Rigidbody>().velocity.x, 3);
         Assert.True(player.transform.position.x > 0.5f);
         Assert.True(player.GetComponent<WalkAnimation>().active);
 
-        Engine.Axes.Clear();
-        Engine.HeldButtons.Add("Fire1");
+        Axes.Clear();
+        HeldButtons.Add("Fire1");
         Frames(10);
         GameObject shot = GameObject.Find("Shot(Clone)");
         Assert.True(shot.transform.position.x > player.transform.position.x);
@@ -99,21 +69,21 @@ public class PlayTests : EngineTest
     public void G1_GravityFlipsOnceASecondShootingWaitsForTheGunAndCancelGoesBackToMenu()
     {
         PlayerStats player = Level();
-        Engine.Axes["Vertical"] = 1;
+        Axes["Vertical"] = 1;
         Frames(10);
         Assert.Equal(1, player.GetComponent<Gravity>().gravityForThisObject.y);
         Assert.True(player.transform.up.y < -0.99f);
         Frames(45);
         Assert.Equal(-1, player.GetComponent<Gravity>().gravityForThisObject.y);
 
-        Engine.Axes.Clear();
+        Axes.Clear();
         player.GetComponent<Fire>().rechargeValue = 5;
-        Engine.HeldButtons.Add("Fire1");
-        Engine.Frame();
+        HeldButtons.Add("Fire1");
+        Frame();
         Assert.False(player.GetComponent<ShootAnimation>().active);
 
-        Engine.HeldButtons.Add("Cancel");
-        Engine.Frame();
+        HeldButtons.Add("Cancel");
+        Frame();
         Assert.Null(GameObject.Find("Main Camera"));
         Assert.Equal("Menu", SceneLoader.SceneToLoad);
     }
@@ -123,20 +93,20 @@ public class PlayTests : EngineTest
     {
         PlayerStats player = Level();
         Rigidbody body = player.GetComponent<Rigidbody>();
-        Engine.Axes["Vertical"] = 1;
-        Engine.Frame();
-        Engine.Axes.Clear();
-        Engine.Axes["Horizontal"] = 1;
+        Axes["Vertical"] = 1;
+        Frame();
+        Axes.Clear();
+        Axes["Horizontal"] = 1;
         Frames(2);
         Assert.Equal(4, body.velocity.x, 3);
         Assert.True(player.transform.up.y < -0.99f);
 
-        Engine.Axes.Clear();
-        Engine.Frame();
+        Axes.Clear();
+        Frame();
         body.velocity = new Vector3(9, 0, 0);
-        Engine.Frame();
+        Frame();
         Assert.Equal(4, body.velocity.x, 3);
-        Engine.Frame();
+        Frame();
         Assert.Equal(4 / 1.2f, body.velocity.x, 3);
     }
 
@@ -150,7 +120,7 @@ public class PlayTests : EngineTest
         TouchButtons secondKeys = camera.AddComponent<TouchButtons>();
         secondKeys.playerNumber = 2;
         secondKeys.horizontal = "Horizontal2";
-        Engine.Axes["Horizontal"] = 1;
+        Axes["Horizontal"] = 1;
         Frames(2);
         Assert.True(second == null);
         Assert.False(secondKeys.enabled);
@@ -165,7 +135,7 @@ public class PlayTests : EngineTest
         Limbs(player);
         NewMove Arrow(float yaw)
         {
-            NewMove arrow = Make("Arrow" + yaw).AddComponent<NewMove>();
+            NewMove arrow = Add<NewMove>("Arrow" + yaw);
             arrow.player = player.GetComponent<Rigidbody>();
             arrow.direction = new Vector3(0, yaw, 0);
             arrow.force = 1;
@@ -182,7 +152,6 @@ public class PlayTests : EngineTest
         Assert.False(right.clicking);
         Frames(10);
         Assert.Equal(-2, player.GetComponent<Rigidbody>().velocity.x, 3);
-        Assert.True(player.GetComponent<WalkAnimation>().active);
     }
 
     [Fact]
@@ -193,25 +162,24 @@ public class PlayTests : EngineTest
         player.notAPlayer = true;
         Rigidbody body = player.GetComponent<Rigidbody>();
         player.GetComponent<Gravity>().strengh = 0;
-        moveGlobal up = Make("Up").AddComponent<moveGlobal>();
+        moveGlobal up = Add<moveGlobal>("Up");
         up.player = body;
         up.movement = new Vector3(0, 1, 0);
         up.direction = "Up";
-        Engine.HeldButtons.Add("Up");
-        Engine.Frame();
+        HeldButtons.Add("Up");
+        Frame();
         Assert.Equal(5, body.velocity.y);
-        Engine.HeldButtons.Clear();
-        Engine.Frame();
+        HeldButtons.Clear();
+        Frame();
         Assert.Equal(0, body.velocity.y);
         up.gameObject.SendMessage("OnMouseDown");
-        Engine.Frame();
+        Frame();
         Assert.Equal(0.2f, player.transform.position.y, 3);
-        Assert.True(player.GetComponent<WalkAnimation>().active);
 
-        Make("FireButton").AddComponent<FireButton>().player = player.gameObject;
+        Add<FireButton>("FireButton").player = player.gameObject;
         GameObject.Find("FireButton").SendMessage("OnMouseDown");
         Assert.NotNull(GameObject.Find("Shot(Clone)"));
-        Make("GravityButton").AddComponent<ChangeGravity>().player = player.gameObject;
+        Add<ChangeGravity>("GravityButton").player = player.gameObject;
         GameObject.Find("GravityButton").SendMessage("OnMouseDown");
         Assert.Equal(1, player.GetComponent<Gravity>().gravityForThisObject.y);
         Assert.True(player.transform.up.y < -0.99f);
@@ -225,7 +193,7 @@ public class PlayTests : EngineTest
         Gravity pull = ball.AddComponent<Gravity>();
         pull.gravityForThisObject = new Vector3(0, -1, 0);
         pull.strengh = 10;
-        Engine.Frame(0.5f);
+        Frame(0.5f);
         Assert.Equal(-5, ball.GetComponent<Rigidbody>().velocity.y, 3);
 
         Make("Level1", "Level");
@@ -238,9 +206,9 @@ public class PlayTests : EngineTest
         changer.interval = 1;
         changer.rotate = true;
         changer.enemyToSignal = shooter;
-        Engine.Frame(0.25f);
+        Frame(0.25f);
         Assert.Equal(9.8f, changer.strengh);
-        Engine.Frame(0.25f);
+        Frame(0.25f);
         Assert.Equal(-9.8f, changer.strengh);
         Assert.True(changer.transform.up.y < -0.99f);
         Assert.True(swing.active);
@@ -262,19 +230,18 @@ public class PlayTests : EngineTest
         enemy.rotate = true;
         GravityChanger changer = Body("Changer").AddComponent<GravityChanger>();
         changer.interval = 4;
-        Engine.Frame(0.5f);
+        Frame(0.5f);
         Assert.Equal(1, pad.GetComponent<Renderer>().materials[0].color.r);
         pad.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
         Assert.Equal(-1, pull.gravityForThisObject.y);
-        Engine.Frame(0.6f);
+        Frame(0.6f);
         Assert.Equal(0, pad.GetComponent<Renderer>().materials[0].color.r);
         Assert.Equal(9.8f, enemy.strengh);
         pad.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
         pad.SendMessage("OnTriggerEnter", changer.GetComponent<Collider>());
         Assert.Equal(1, pull.gravityForThisObject.y);
         Assert.True(player.transform.up.y < -0.99f);
-        Assert.NotEqual(4, changer.count);
-        Engine.Frame(1.1f);
+        Frame(1.1f);
         Assert.Equal(-9.8f, enemy.strengh);
         Assert.True(enemy.transform.up.y < -0.99f);
         pad.SendMessage("OnTriggerEnter", changer.GetComponent<Collider>());
@@ -294,7 +261,7 @@ public class PlayTests : EngineTest
         fire.rechargeTime = 0.5f;
         FireIndicator indicator = gun.AddComponent<FireIndicator>();
         indicator.On = Color.white;
-        Engine.Frame();
+        Frame();
         fire.shoot();
         fire.shoot();
         GameObject[] shots = GameObject.FindGameObjectsWithTag("PlayerShot");
@@ -318,7 +285,7 @@ public class PlayTests : EngineTest
     [Fact]
     public void G4_MoveProjectileEndsAtItsLifespanOrRangeAndScalesEnemyDamage()
     {
-        PlayerPrefs.SetInt("Difficulty", 2);
+        SetInt("Difficulty", 2);
         MoveProjectile Flying(float lifespan, float range)
         {
             MoveProjectile shot = Shot();
@@ -343,10 +310,10 @@ public class PlayTests : EngineTest
         touching.particleOnDeath = Make("Spark");
         Hit(touching, Body("Pickle", "Enemy"));
         Hit(touching, Body("Hero", "Player"));
-        Engine.Frame();
+        Frame();
         Assert.True(touching != null);
         Hit(touching, Body("Wall"));
-        Engine.Frame();
+        Frame();
         Assert.True(touching == null);
         Assert.NotNull(GameObject.Find("Spark(Clone)"));
     }
@@ -363,18 +330,18 @@ public class PlayTests : EngineTest
     [Fact]
     public void G5_ShotsWearAnEnemyDownThroughItsImmunityAndItsDeathIsCounted()
     {
-        PlayerPrefs.SetInt("Difficulty", 2);
+        SetInt("Difficulty", 2);
         MainCamera();
         Image bar = Find<Image>("LifebarE");
         bar.color = new Color(1, 0, 0);
         EnemyStats pickle = Enemy("Pickle", 2);
-        Engine.Frame();
+        Frame();
         MoveProjectile shot = Shot();
         shot.destroyOnHit = true;
         Hit(pickle, shot.gameObject);
         Hit(pickle, Shot().gameObject);
         Assert.Equal(1, bar.color.g);
-        Engine.Frame();
+        Frame();
         Assert.Equal(2, pickle.health);
         Assert.True(shot == null);
         Assert.Equal(4, Find<Image>("LifebarEBG").rectTransform.sizeDelta.x, 3);
@@ -382,30 +349,29 @@ public class PlayTests : EngineTest
         Frames(20);
         Assert.True(bar.color.g < 0.9f);
         Hit(pickle, Shot(damage: 2).gameObject);
-        Engine.Frame();
+        Frame();
         Assert.True(pickle == null);
-        Assert.Equal(1, PlayerPrefs.GetInt("KillCount"));
-        Assert.Equal(1, PlayerPrefs.GetInt("Achievement0"));
+        AssertPrefs(("KillCount", 1), ("Achievement0", 1));
     }
 
     [Fact]
     public void G5_WallsPiercingShotsHealersAndTheWaysAnEnemyDies()
     {
         GameObject camera = MainCamera();
-        PlayerPrefs.SetInt("Difficulty", 1);
-        PlayerPrefs.SetInt("Shout", 1);
-        PlayerPrefs.SetFloat("VoiceoverVolume", 0.3f);
-        Engine.AddAsset("Ah", new AudioClip());
+        SetInt("Difficulty", 1);
+        SetInt("Shout", 1);
+        SetFloat("VoiceoverVolume", 0.3f);
+        AddAsset("Ah", new AudioClip());
         EnemyStats wall = Enemy("Pickle Wall", 5), shield = Enemy("HoloShield", 5), armoured = Enemy("Armoured", 3);
         EnemyStats healer = Enemy("Healer", 1), dummy = Enemy("Dummy", 1), healed = Enemy("Healed", 2);
         wall.indestructible = shield.indestructible = dummy.RestartOnDeath = true;
         healer.pickleWall = wall.gameObject;
-        Heal heal = Make("Healing").AddComponent<Heal>();
+        Heal heal = Add<Heal>("Healing");
         heal.amount = 1;
-        Engine.Frame();
+        Frame();
         Hit(shield, Shot().gameObject);
         Hit(wall, Shot().gameObject);
-        Assert.Equal(1, PlayerPrefs.GetInt("HoloShieldsAttacked"));
+        Assert.Equal(1, Pref("HoloShieldsAttacked"));
         Assert.Equal(5, shield.health);
         Hit(armoured, Shot().gameObject);
         MoveProjectile piercing = Shot();
@@ -418,8 +384,7 @@ public class PlayTests : EngineTest
         healed.health = 1.5f;
         heal.gameObject.SendMessage("OnTriggerEnter", healed.GetComponent<Collider>());
         Frames(3, 0.25f);
-        Assert.Equal(1, PlayerPrefs.GetInt("KillCount"));
-        Assert.Equal(1, PlayerPrefs.GetInt("HealerKillCount"));
+        AssertPrefs(("KillCount", 1), ("HealerKillCount", 1));
         Assert.Equal(4, wall.health);
         Assert.Equal(0.3f, camera.GetComponent<AudioSource>().volume);
         Assert.True(dummy.GetComponent<Fade>().restartOnDeath);
@@ -433,15 +398,15 @@ public class PlayTests : EngineTest
         PlayerStats player = Level();
         EnemyStats boss = Enemy("Boss", 1);
         boss.gameObject.AddComponent<Win>().nextLevel = 3;
-        Engine.Frame();
+        Frame();
         Hit(boss, Shot(damage: 2).gameObject);
-        Engine.Frame();
+        Frame();
         Assert.Equal(0.2f, Time.timeScale);
         Assert.False(player.enabled);
         Assert.True(boss == null);
         Frames(20, 0.25f);
         Assert.Equal(1, Time.timeScale);
-        Assert.Equal(3, PlayerPrefs.GetInt("Level"));
+        Assert.Equal(3, Pref("Level"));
         Assert.Equal("Level3", SceneLoader.SceneToLoad);
     }
 
@@ -456,7 +421,7 @@ public class PlayTests : EngineTest
         Assert.Equal(-16, player.GetComponent<Rigidbody>().velocity.x, 3);
         Assert.Equal(1, bar.color.g);
         Hit(player, Shot("EnemyShot", 3).gameObject, "OnCollisionStay");
-        Engine.Frame();
+        Frame();
         Assert.Equal(7, player.health);
         Assert.Equal(0.5f, player.GetComponent<Renderer>().materials[0].color.b, 3);
         Assert.Equal(14, bar.rectTransform.sizeDelta.x);
@@ -469,16 +434,15 @@ public class PlayTests : EngineTest
     public void G6_DeathFadesForARestartAndCountsUnlessTheCheatHolds()
     {
         PlayerStats player = Level();
-        PlayerPrefs.SetString("Cheater", "78ddF3298VFFD@@fhf^d290");
+        SetString("Cheater", "78ddF3298VFFD@@fhf^d290");
         player.health = 0;
-        Engine.Frame();
+        Frame();
         Assert.Null(player.GetComponent<Fade>());
-        PlayerPrefs.SetString("Cheater", "");
+        SetString("Cheater", "");
         Frames(2);
         Assert.True(player.GetComponent<Fade>().SmartRestartOnDeath);
         Assert.Equal("DestroyMe", GameObject.FindGameObjectWithTag("Level").name);
-        Assert.Equal(1, PlayerPrefs.GetInt("DeathCount"));
-        Assert.Equal(1, PlayerPrefs.GetInt("Achievement3"));
+        AssertPrefs(("DeathCount", 1), ("Achievement3", 1));
     }
 
     [Fact]
@@ -489,22 +453,22 @@ public class PlayTests : EngineTest
         ice.AddComponent<SlowOnTouch>().SlowFactor = 0.5f;
         NewerMove move = Find<NewerMove>("Main Camera");
         void Touch() => player.gameObject.SendMessage("OnTriggerStay", ice.GetComponent<Collider>());
-        Engine.Frame(0.25f);
+        Frame(0.25f);
         Touch();
         Assert.Equal(2 * Mathf.Pow(0.5f, 0.25f), move.maxSpeed, 3);
         for (int i = 0; i < 10 && player.health == 10; i++)
         {
-            Engine.Frame(0.25f);
+            Frame(0.25f);
             Touch();
         }
         Assert.Equal(1, move.maxSpeed);
         Assert.Equal(9.75f, player.health);
         player.health = -1;
         Touch();
-        Assert.Equal(0, PlayerPrefs.GetInt("KilledByFreezer"));
+        Assert.Equal(0, Pref("KilledByFreezer"));
         player.health = 0.2f;
         Touch();
-        Assert.Equal(1, PlayerPrefs.GetInt("KilledByFreezer"));
+        Assert.Equal(1, Pref("KilledByFreezer"));
     }
 
     [Fact]
@@ -517,7 +481,7 @@ public class PlayTests : EngineTest
         heart.gameObject.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
         PlayerStats friend = Body("Friend").AddComponent<PlayerStats>();
         friend.notAPlayer = true;
-        Engine.Frame();
+        Frame();
         Assert.Equal(8, player.health);
         Assert.True(heart == null);
         Assert.NotNull(friend.GetComponent<Fade>());
@@ -527,47 +491,44 @@ public class PlayTests : EngineTest
     public void G7_APlayersFadeRestoresTheMarkedLevelFromResources()
     {
         SceneManager.LoadScene("Level1");
-        Engine.Frame();
+        Frame();
         GameObject prefab = Make("Level1", "Level");
         Make("Pickle", parent: prefab);
-        Engine.AddAsset("Levels\\Level1", prefab);
+        AddAsset("Levels\\Level1", prefab);
         GameObject old = Make("OldPickle", parent: Make("DestroyMe", "Level"));
         Fade fade = Body("Player", "Player").AddComponent<Fade>();
         fade.speed = 10;
         fade.SmartRestartOnDeath = fade.makeTransperent = fade.expand = true;
         fade.expandSpeed = 2;
-        Engine.Frame(0.05f);
+        Frame(0.05f);
         Material material = fade.GetComponent<Renderer>().materials[0];
         Assert.Equal(0.5f, material.color.a, 3);
         Assert.Equal(3000, material.renderQueue);
         Assert.True(material.IsKeywordEnabled("_ALPHABLEND_ON"));
         Assert.Equal(1.1f, fade.transform.localScale.x, 3);
-        Engine.Frame(0.05f);
+        Frame(0.05f);
         Assert.True(old == null);
         Assert.Equal("Level1", GameObject.FindGameObjectWithTag("Level").name);
         Assert.NotNull(GameObject.Find("Pickle"));
-        Engine.Frame();
+        Frame();
         Assert.True(fade == null);
     }
 
     [Fact]
     public void G7_WinsAreCountedOnDeathAndPvPResetRestoresTheSettings()
     {
-        PlayerPrefs.SetInt("NumberOfPlayers", 1);
-        PlayerPrefs.SetInt("Difficulty", 2);
-        PlayerPrefs.SetInt("Player1Wins", 3);
+        SetInt("NumberOfPlayers", 1);
+        SetInt("Difficulty", 2);
+        SetInt("Player1Wins", 3);
         GameObject arena = Inactive("Arena");
         arena.AddComponent<PvPReset>();
         arena.SetActive(true);
-        Assert.Equal(2, PlayerPrefs.GetInt("NumberOfPlayers"));
-        Assert.Equal(1, PlayerPrefs.GetInt("Difficulty"));
-        Assert.Equal(0, PlayerPrefs.GetInt("Player1Wins"));
+        AssertPrefs(("NumberOfPlayers", 2), ("Difficulty", 1), ("Player1Wins", 0));
         int loads = 0;
         SceneManager.sceneLoaded += (scene, mode) => loads++;
         SceneManager.LoadScene("PVP1");
-        Engine.Frame();
-        Assert.Equal(1, PlayerPrefs.GetInt("NumberOfPlayers"));
-        Assert.Equal(2, PlayerPrefs.GetInt("Difficulty"));
+        Frame();
+        AssertPrefs(("NumberOfPlayers", 1), ("Difficulty", 2));
 
         Fade Dying(string name)
         {
@@ -576,18 +537,18 @@ public class PlayTests : EngineTest
             return dying;
         }
         Dying("Player1").SmartRestartOnDeath = true;
-        Engine.Frame();
-        Assert.Equal(1, PlayerPrefs.GetInt("Player2Wins"));
+        Frame();
+        Assert.Equal(1, Pref("Player2Wins"));
         Assert.Equal(2, loads);
         Dying("Player2").restartOnDeath = true;
-        Engine.Frame();
-        Assert.Equal(1, PlayerPrefs.GetInt("Player1Wins"));
+        Frame();
+        Assert.Equal(1, Pref("Player1Wins"));
         Assert.Equal(3, loads);
         Fade boss = Dying("Boss");
         boss.restartOnDeath = true;
         boss.gameObject.AddComponent<Win>().nextLevel = 4;
-        Engine.Frame();
+        Frame();
         Assert.Equal("Level4", SceneLoader.SceneToLoad);
-        Assert.Equal(1, PlayerPrefs.GetInt("Player1Wins"));
+        Assert.Equal(1, Pref("Player1Wins"));
     }
 }

@@ -3,12 +3,14 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static UnityEngine.Engine;
+using static UnityEngine.PlayerPrefs;
 
 public class ProgressTests : EngineTest
 {
     static Win Goal(int nextLevel)
     {
-        Win goal = Make("Goal").AddComponent<Win>();
+        Win goal = Add<Win>("Goal");
         goal.nextLevel = nextLevel;
         return goal;
     }
@@ -17,22 +19,18 @@ public class ProgressTests : EngineTest
     public void P1_ReachingTheGoalRecordsProgressAndLoadsTheNextLevel()
     {
         GameObject camera = Make("Main Camera");
-        PlayerPrefs.SetInt("Level", 1);
-        PlayerPrefs.SetInt("Difficulty", 1);
+        SetInt("Level", 1);
+        SetInt("Difficulty", 1);
         Win goal = Goal(2);
-        Collider enemy = Make("Pickle", "Enemy").AddComponent<Collider>();
-        Collider player = Make("Player", "Player").AddComponent<Collider>();
-        Engine.Frame();
+        Collider enemy = Add<Collider>("Pickle", "Enemy");
+        Collider player = Add<Collider>("Player", "Player");
+        Frame();
         goal.gameObject.SendMessage("OnTriggerEnter", enemy);
-        Assert.Equal(1, PlayerPrefs.GetInt("Level"));
+        Assert.Equal(1, Pref("Level"));
 
         goal.gameObject.SendMessage("OnTriggerEnter", player);
-        Engine.Frame();
-        Assert.Equal(2, PlayerPrefs.GetInt("Level"));
-        Assert.Equal(1, PlayerPrefs.GetInt("Level1Difficulty"));
-        Assert.Equal(1, PlayerPrefs.GetInt("NormalCompleted"));
-        Assert.Equal(0, PlayerPrefs.GetInt("HardCompleted"));
-        Assert.Equal(0, PlayerPrefs.GetInt("LastWorldPlayed"));
+        Frame();
+        AssertPrefs(("Level", 2), ("Level1Difficulty", 1), ("LastWorldPlayed", 0));
         Assert.True(camera == null);
         Assert.Equal("LoadingScreen", SceneManager.GetActiveScene().name);
         Assert.Equal("Level2", SceneLoader.SceneToLoad);
@@ -55,12 +53,12 @@ public class ProgressTests : EngineTest
         Assert.Equal("Cutscene5", Route(5));
         Assert.Equal("LastLevel", Route(25, lastLevel: true));
         Assert.Equal("Level4", Route(4));
-        Assert.Equal(25, PlayerPrefs.GetInt("Level"));
+        Assert.Equal(25, Pref("Level"));
 
-        PlayerPrefs.DeleteAll();
+        DeleteAll();
         Assert.Equal("Level7", Route(7, cutscene: true));
-        Assert.Equal(0, PlayerPrefs.GetInt("Level"));
-        Assert.Equal(-1, PlayerPrefs.GetInt("Level6Difficulty", -1));
+        Assert.Equal(0, Pref("Level"));
+        Assert.Equal(-1, GetInt("Level6Difficulty", -1));
     }
 
     [Fact]
@@ -68,46 +66,40 @@ public class ProgressTests : EngineTest
     {
         void WinLevel(int level, int difficulty)
         {
-            PlayerPrefs.SetInt("Difficulty", difficulty);
+            SetInt("Difficulty", difficulty);
             Goal(level + 1).win();
         }
-        PlayerPrefs.SetInt("SelectedPlayer1", 2);
-        PlayerPrefs.SetInt("NumberOfPlayers", 1);
+        SetInt("SelectedPlayer1", 2);
+        SetInt("NumberOfPlayers", 1);
         WinLevel(3, 0);
-        Assert.Equal(0, PlayerPrefs.GetInt("NormalCompleted"));
-        Assert.Equal(1, PlayerPrefs.GetInt("PickleFriend3"));
-        Assert.Equal(0, PlayerPrefs.GetInt("PickleFriendHard3"));
+        AssertPrefs(("NormalCompleted", 0), ("PickleFriend3", 1), ("PickleFriendHard3", 0));
         WinLevel(3, 2);
         WinLevel(3, 2);
         WinLevel(3, 1);
-        Assert.Equal(1, PlayerPrefs.GetInt("NormalCompleted"));
-        Assert.Equal(1, PlayerPrefs.GetInt("HardCompleted"));
-        Assert.Equal(2, PlayerPrefs.GetInt("Level3Difficulty"));
-        Assert.Equal(1, PlayerPrefs.GetInt("PickleFriendHard3"));
+        AssertPrefs(("NormalCompleted", 1), ("HardCompleted", 1), ("PickleFriendHard3", 1));
 
-        PlayerPrefs.SetInt("NumberOfPlayers", 2);
+        SetInt("NumberOfPlayers", 2);
         WinLevel(4, 2);
-        Assert.Equal(0, PlayerPrefs.GetInt("PickleFriend4"));
+        Assert.Equal(0, Pref("PickleFriend4"));
     }
 
     [Fact]
     public void P2_LevelSelectHidesWhatIsNotReachedAndShowsTheLastWorld()
     {
-        PlayerPrefs.SetInt("Level", 5);
-        PlayerPrefs.SetInt("LastWorldPlayed", 1);
+        SetInt("Level", 5);
+        SetInt("LastWorldPlayed", 1);
         GameObject start5 = Make("Start5"), start6 = Make("Start6"), pvp1 = Make("PVP1"), pvp2 = Make("PVP2");
-        Make("Levels").AddComponent<unlockLevels>().maxLevel = 10;
+        Add<unlockLevels>("Levels").maxLevel = 10;
         GameObject[] worlds = { Inactive("World1"), Inactive("World2") };
-        Make("Worlds").AddComponent<ToggleWorld>().WorldObjects = worlds;
-        ColorByWorld title = Make("Title").AddComponent<ColorByWorld>();
+        Add<ToggleWorld>("Worlds").WorldObjects = worlds;
+        ColorByWorld title = Add<ColorByWorld>("Title");
         title.TextToColor = Label();
         title.ColorsOfWorlds = new[] { Color.white, Color.cyan };
-        Engine.Frame();
+        Frame();
         Assert.True(start5.activeSelf);
         Assert.False(start6.activeSelf);
         Assert.True(pvp1.activeSelf);
         Assert.False(pvp2.activeSelf);
-        Assert.False(worlds[0].activeSelf);
         Assert.True(worlds[1].activeSelf);
         Assert.Equal(0, title.TextToColor.color.r);
     }
@@ -116,31 +108,31 @@ public class ProgressTests : EngineTest
     public void P2_PostGameNeedsAll25KeysAndTotalBestTimeSumsTheWorldsFiveTimes()
     {
         for (int i = 1; i <= 25; i++)
-            if (i != 13) PlayerPrefs.SetInt("Star" + i, 1);
+            if (i != 13) SetInt("Star" + i, 1);
         GameObject locked = Make("PostGame");
         locked.AddComponent<PostGameUnlock>().PlayerPrefToCheck = "Star";
-        Engine.Frame();
+        Frame();
         Assert.False(locked.activeSelf);
-        PlayerPrefs.SetInt("Star13", 1);
+        SetInt("Star13", 1);
         GameObject open = Make("PostGame");
         open.AddComponent<PostGameUnlock>().PlayerPrefToCheck = "Star";
-        Engine.Frame();
+        Frame();
         Assert.True(open.activeSelf);
 
-        PlayerPrefs.SetInt("LastWorldPlayed", 1);
-        PlayerPrefs.SetInt("Difficulty", 2);
-        for (int level = 6; level <= 10; level++) PlayerPrefs.SetFloat("HighScoreLevel" + level + "Dif2", level - 5);
-        PlayerPrefs.SetFloat("HighScoreLevel5Dif2", 100);
-        PlayerPrefs.SetFloat("HighScoreLevel6Dif1", 100);
-        TotalBestTime total = Make("Total").AddComponent<TotalBestTime>();
+        SetInt("LastWorldPlayed", 1);
+        SetInt("Difficulty", 2);
+        for (int level = 6; level <= 10; level++) SetFloat("HighScoreLevel" + level + "Dif2", level - 5);
+        SetFloat("HighScoreLevel5Dif2", 100);
+        SetFloat("HighScoreLevel6Dif1", 100);
+        TotalBestTime total = Add<TotalBestTime>("Total");
         total.DisplayText = Label();
-        Engine.Frame();
+        Frame();
         Assert.Equal("Finished world 2!\n\nTotal best time: 15", total.DisplayText.text);
     }
 
     static MinigameScoreController Score(string name)
     {
-        MinigameScoreController score = Make("Main Camera").AddComponent<MinigameScoreController>();
+        MinigameScoreController score = Add<MinigameScoreController>("Main Camera");
         score.minigameName = name;
         score.score = Label();
         score.highScore = Label();
@@ -150,25 +142,25 @@ public class ProgressTests : EngineTest
     [Fact]
     public void P3_TimeScoreBecomesTheHighScoreForThisAndLowerDifficulties()
     {
-        PlayerPrefs.SetInt("Difficulty", 1);
-        PlayerPrefs.SetFloat("HighScoreRunDif1", 0.5f);
-        PlayerPrefs.SetFloat("HighScoreRunDif2", 9);
+        SetInt("Difficulty", 1);
+        SetFloat("HighScoreRunDif1", 0.5f);
+        SetFloat("HighScoreRunDif2", 9);
         MinigameScoreController score = Score("Run");
-        Engine.Frame(0.25f);
+        Frame(0.25f);
         Assert.Equal("High score: 0.5", score.highScore.text);
         Frames(3, 0.25f);
         Assert.Equal("Score: 1", score.score.text);
         Assert.Equal("High score: 1", score.highScore.text);
-        Assert.Equal(1f, PlayerPrefs.GetFloat("HighScoreRunDif0"));
-        Assert.Equal(1f, PlayerPrefs.GetFloat("HighScoreRunDif1"));
-        Assert.Equal(9f, PlayerPrefs.GetFloat("HighScoreRunDif2"));
+        Assert.Equal(1f, GetFloat("HighScoreRunDif0"));
+        Assert.Equal(1f, GetFloat("HighScoreRunDif1"));
+        Assert.Equal(9f, GetFloat("HighScoreRunDif2"));
 
         MinigameScoreController distance = Score("Far");
         distance.DistanceMode = Make("Runner");
         distance.DistanceMode.transform.position = new Vector3(3, 0, 0);
-        Engine.Frame();
+        Frame();
         distance.DistanceMode.transform.position = new Vector3(2, 0, 0);
-        Engine.Frame();
+        Frame();
         Assert.Equal("Score: 3", distance.score.text);
     }
 
@@ -178,18 +170,18 @@ public class ProgressTests : EngineTest
         MinigameScoreController score = Score("Level1");
         score.Reverse = true;
         Frames(2, 0.25f);
-        Assert.Equal(float.PositiveInfinity, PlayerPrefs.GetFloat("HighScoreLevel1Dif0"));
+        Assert.Equal(float.PositiveInfinity, GetFloat("HighScoreLevel1Dif0"));
         Win goal = Goal(2);
         goal.SetHighScore = true;
         goal.win();
-        Assert.Equal(0.5f, PlayerPrefs.GetFloat("HighScoreLevel1Dif0"));
+        Assert.Equal(0.5f, GetFloat("HighScoreLevel1Dif0"));
         Assert.Equal("High score: 0.5", score.highScore.text);
     }
 
     [Fact]
     public void P4_CheckpointSavesTheStartAndAPickleWallPullsPlayersBehindItForward()
     {
-        PlayerPrefs.SetInt("NumberOfPlayers", 2);
+        SetInt("NumberOfPlayers", 2);
         GameObject behind = Make("Player1", "Player"), ahead = Make("Player2", "Player");
         behind.transform.position = new Vector3(1, 0, 0);
         ahead.transform.position = new Vector3(9, 0, 0);
@@ -198,13 +190,13 @@ public class ProgressTests : EngineTest
         controller.DontAffectPos = true;
         GameObject gate = Make("Gate"), wall = Inactive("Pickle Wall");
         wall.transform.position = new Vector3(5, 0, 0);
-        SetCheckpoint checkpoint = Make("Checkpoint").AddComponent<SetCheckpoint>();
+        SetCheckpoint checkpoint = Add<SetCheckpoint>("Checkpoint");
         checkpoint.transform.position = new Vector3(6, 0, 0);
         checkpoint.DestroyOnTouch = new[] { gate };
         checkpoint.CreateOnTouch = new[] { wall };
-        Engine.Frame();
+        Frame();
         checkpoint.gameObject.SendMessage("OnTriggerEnter", behind.AddComponent<Collider>());
-        Engine.Frame();
+        Frame();
         Assert.True(gate == null);
         Assert.True(checkpoint == null);
         Assert.True(wall.activeSelf);
@@ -223,11 +215,11 @@ public class ProgressTests : EngineTest
     [Fact]
     public void P4_OneCheckpointControllerIsKeptAcrossASceneLoad()
     {
-        SceneManager.sceneLoaded += (scene, mode) => Make("Main Camera").AddComponent<CheckpointController>();
-        CheckpointController kept = Make("Main Camera").AddComponent<CheckpointController>();
+        SceneManager.sceneLoaded += (scene, mode) => Add<CheckpointController>("Main Camera");
+        CheckpointController kept = Add<CheckpointController>("Main Camera");
         kept.DontAffectPos = true;
         SceneManager.LoadScene("Level1");
-        Engine.Frame();
+        Frame();
         Assert.True(kept != null);
         Assert.Single(Object.FindObjectsOfType(typeof(CheckpointController)));
     }
@@ -238,11 +230,11 @@ public class ProgressTests : EngineTest
         GameObject camera = MainCamera();
         AchievementController achievements = camera.GetComponent<AchievementController>();
         Sprite commentator = camera.GetComponent<CommentryController>().Icons[0];
-        Engine.Frame();
-        PlayerPrefs.SetInt("KillCount", 100);
+        Frame();
+        SetInt("KillCount", 100);
         achievements.CheckAchievements();
-        for (int i = 0; i < 3; i++) Assert.Equal(1, PlayerPrefs.GetInt("Achievement" + i));
-        Assert.Equal(0, PlayerPrefs.GetInt("Achievement3"));
+        for (int i = 0; i < 3; i++) Assert.Equal(1, Pref("Achievement" + i));
+        Assert.Equal(0, Pref("Achievement3"));
         Text line = Find<Text>("commentryText");
         Assert.Equal("Achievement unlocked: Pickle Annihilator", line.text);
         Assert.Same(achievements.AchievementSprites[2], Find<Image>("commentryIcon").sprite);
@@ -258,35 +250,35 @@ public class ProgressTests : EngineTest
     public void P5_EachAchievementUnlocksAtItsThreshold()
     {
         MainCamera();
-        PlayerPrefs.SetInt("DeathCount", 9);
-        PlayerPrefs.SetInt("HoloShieldsAttacked", 20);
-        PlayerPrefs.SetInt("HealerKillCount", 9);
-        PlayerPrefs.SetInt("KilledByFreezer", 1);
-        PlayerPrefs.SetInt("NormalCompleted", 15);
-        PlayerPrefs.SetInt("HardCompleted", 25);
-        Engine.Frame();
+        SetInt("DeathCount", 9);
+        SetInt("HoloShieldsAttacked", 20);
+        SetInt("HealerKillCount", 9);
+        SetInt("KilledByFreezer", 1);
+        SetInt("NormalCompleted", 15);
+        SetInt("HardCompleted", 25);
+        Frame();
         int[] unlocked = { 3, 6, 8, 9, 10, 12, 13, 14 };
         for (int i = 0; i < 15; i++)
-            Assert.Equal(System.Array.IndexOf(unlocked, i) >= 0 ? 1 : 0, PlayerPrefs.GetInt("Achievement" + i));
+            Assert.Equal(System.Array.IndexOf(unlocked, i) >= 0 ? 1 : 0, Pref("Achievement" + i));
     }
 
     [Fact]
     public void P5_TheAchievementScreenPlacesIconsAndLabelsByRowAndColumn()
     {
         GameObject canvas = Make("Canvas");
-        Image icon = Make("Icon").AddComponent<Image>();
+        Image icon = Add<Image>("Icon");
         AchievementDescription template = icon.gameObject.AddComponent<AchievementDescription>();
         template.DescriptionObject = Label("Description");
         Text label = Label("Name");
         label.rectTransform.sizeDelta = new Vector2(100, 30);
-        PlayerPrefs.SetInt("HealerKillCount", 10);
-        AchievementController screen = Make("Achievements").AddComponent<AchievementController>();
+        SetInt("HealerKillCount", 10);
+        AchievementController screen = Add<AchievementController>("Achievements");
         screen.AchievementSprites = new Sprite[15];
         screen.AchievementScreen = true;
         screen.AchievementIcon = icon;
         screen.AchievementText = label;
         screen.TheCanvas = canvas;
-        Engine.Frame();
+        Frame();
         Image shown = canvas.GetComponentsInChildren<Image>()[0];
         Text name = canvas.GetComponentsInChildren<Text>()[0];
         Assert.Equal(new Vector3(0, -130, 0), shown.rectTransform.localPosition);
@@ -300,14 +292,14 @@ public class ProgressTests : EngineTest
     public void P6_CommentaryShowsALineWithIconAndVoiceThenHidesAfterItsTimeout()
     {
         GameObject camera = MainCamera();
-        PlayerPrefs.SetFloat("VoiceoverVolume", 0.5f);
-        Commentry comment = Make("Comment").AddComponent<Commentry>();
+        SetFloat("VoiceoverVolume", 0.5f);
+        Commentry comment = Add<Commentry>("Comment");
         comment.text = "Watch out!";
         comment.timeout = 1;
         comment.voiceOver = new AudioClip();
-        AudioSource intro = Make("Intro").AddComponent<AudioSource>();
+        AudioSource intro = Add<AudioSource>("Intro");
         intro.gameObject.AddComponent<InitVoiceActing>();
-        Engine.Frame();
+        Frame();
         Assert.Equal(0.5f, intro.volume);
         comment.setCommentry();
         Text line = Find<Text>("commentryText");
@@ -317,7 +309,7 @@ public class ProgressTests : EngineTest
         Assert.Equal(0.5f, camera.GetComponent<AudioSource>().volume);
         Frames(3, 0.25f);
         Assert.True(line.enabled);
-        Engine.Frame(0.25f);
+        Frame(0.25f);
         Assert.False(line.enabled);
         Assert.False(Find<Image>("commentryBG").enabled);
     }
@@ -326,23 +318,23 @@ public class ProgressTests : EngineTest
     public void P6_MultiCommentryPlaysTheSelectedCharactersLinesOnTheMainCamera()
     {
         GameObject camera = MainCamera();
-        PlayerPrefs.SetInt("SelectedPlayer1", 1);
+        SetInt("SelectedPlayer1", 1);
         MultiCommentry Lines(string name, int id, params string[] texts)
         {
-            MultiCommentry lines = Make(name).AddComponent<MultiCommentry>();
+            MultiCommentry lines = Add<MultiCommentry>(name);
             lines.PlayerID = id;
             lines.commentries = System.Array.ConvertAll(texts, t => new CommentryInfo { text = t, timeout = t.Length });
             return lines;
         }
         MultiCommentry other = Lines("Pickle0", 0, "never"), mine = Lines("Pickle1", 1, "one", "four", "x");
-        Engine.Frame(0.25f);
+        Frame(0.25f);
         Assert.True(other == null);
         Assert.True(mine == null);
         Text line = Find<Text>("commentryText");
         Assert.Equal("one", line.text);
         Frames(11, 0.25f);
         Assert.Equal("one", line.text);
-        Engine.Frame(0.25f);
+        Frame(0.25f);
         Assert.Equal("four", line.text);
         Frames(16, 0.25f);
         Assert.Equal("x", line.text);

@@ -82,6 +82,7 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component
         {
             T c = (T)Activator.CreateInstance(typeof(T), true);
+            Engine.Serialize(c);
             Attach(c);
             if (activeInHierarchy) Engine.Wake(c);
             return c;
@@ -347,6 +348,20 @@ namespace UnityEngine
             catch (TargetInvocationException e)
             {
                 Console.Error.WriteLine(e.InnerException);
+            }
+        }
+
+        /// <summary>As the engine's serializer does, a script's public arrays, lists, strings and serializable classes start empty, never null.</summary>
+        internal static void Serialize(Component c)
+        {
+            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                Type t = f.FieldType;
+                if (f.GetValue(c) != null || f.DeclaringType.Assembly == typeof(Component).Assembly) continue;
+                if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+                else if (t == typeof(string)) f.SetValue(c, "");
+                else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) || t.IsDefined(typeof(SerializableAttribute), false) && t.IsClass && !typeof(Object).IsAssignableFrom(t))
+                    f.SetValue(c, Activator.CreateInstance(t));
             }
         }
 
