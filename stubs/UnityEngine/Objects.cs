@@ -10,8 +10,8 @@ namespace UnityEngine
 {
     public class Object
     {
-        [NonSerialized] internal bool destroyed;
-        [NonSerialized] string objectName = "";
+        internal bool destroyed;
+        string objectName = "";
 
         public virtual string name { get => objectName; set => objectName = value; }
 
@@ -70,7 +70,7 @@ namespace UnityEngine
         }
 
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public bool active { get => activeInHierarchy; set => SetActive(value); }
+        public bool active => activeInHierarchy;
 
         public void SetActive(bool value)
         {
@@ -126,10 +126,9 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        [NonSerialized] internal GameObject gameObjectField;
-        public GameObject gameObject { get => gameObjectField; internal set => gameObjectField = value; }
+        public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public string tag => gameObject.tag;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
         internal virtual void OnAdded() { }
@@ -143,17 +142,7 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        internal bool enabledField = true;
-        public bool enabled
-        {
-            get => enabledField;
-            set
-            {
-                bool was = enabledField;
-                enabledField = value;
-                if (!was && value && this is MonoBehaviour mb && mb.awoken && gameObject.activeInHierarchy) Engine.Call(mb, "OnEnable");
-            }
-        }
+        public bool enabled { get; set; } = true;
     }
 
     public class MonoBehaviour : Behaviour
@@ -163,15 +152,13 @@ namespace UnityEngine
 
     public class Transform : Component, IEnumerable
     {
-        Vector3 localPositionField;
         Quaternion localRotationField = Quaternion.identity;
-        Vector3 localScaleField = Vector3.one;
         [NonSerialized] Transform parentField;
         [NonSerialized] internal List<Transform> children = new List<Transform>();
 
-        public Vector3 localPosition { get => localPositionField; set => localPositionField = value; }
+        public Vector3 localPosition { get; set; }
         public Quaternion localRotation { get => localRotationField; set => localRotationField = value.Normalized(); }
-        public Vector3 localScale { get => localScaleField; set => localScaleField = value; }
+        public Vector3 localScale { get; set; } = Vector3.one;
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
         internal Vector3 lossyScale => parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale);
@@ -222,9 +209,9 @@ namespace UnityEngine
 
         internal void CopyPlace(Transform from)
         {
-            localPositionField = from.localPositionField;
+            localPosition = from.localPosition;
             localRotationField = from.localRotationField;
-            localScaleField = from.localScaleField;
+            localScale = from.localScale;
             if (from.parentField != null)
                 from.parentField.children[from.parentField.children.IndexOf(from)] = this;
             parentField = from.parentField;
@@ -252,6 +239,8 @@ namespace UnityEngine
         public static bool MouseClicked;
         public static Vector3 MousePosition;
         public static Touch[] Touches = new Touch[0];
+        /// <summary>Set by Application.Quit: the host's loop ends.</summary>
+        public static bool QuitRequested;
         internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 
         /// <summary>Registers what Resources.Load finds under the path; a GameObject leaves the scene to become an asset.</summary>
@@ -265,8 +254,6 @@ namespace UnityEngine
             }
             if (asset is GameObject g) Leave(g.transform);
         }
-        /// <summary>Set by Application.Quit: the host's loop ends.</summary>
-        public static bool QuitRequested;
 
         internal static IEnumerable<GameObject> Live() => objects.Where(g => !g.destroyed).ToList();
 

@@ -29,7 +29,7 @@ namespace UnityEngine
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
         public bool HasProperty(string name) => properties.ContainsKey(name);
         public void SetTexture(string name, Texture value) => properties[name] = value;
-        public Texture GetTexture(string name) => properties.TryGetValue(name, out object t) ? t as Texture : null;
+        Texture GetTexture(string name) => properties.TryGetValue(name, out object t) ? t as Texture : null;
         public void SetFloat(string name, float value) => properties[name] = value;
         public void SetInt(string name, int value) => properties[name] = (float)value;
         public void EnableKeyword(string keyword) => keywords.Add(keyword);
@@ -56,7 +56,7 @@ namespace UnityEngine
             }
             set { materialsField = (Material[])value.Clone(); ownMaterials = true; }
         }
-        public Material material { get => materials.FirstOrDefault(); set => materials = new[] { value }; }
+        public Material material => materials.FirstOrDefault();
 
         internal override void OnCopied() => ownMaterials = false;
     }
