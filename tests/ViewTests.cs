@@ -151,7 +151,6 @@ public class ViewTests : EngineTest
         Mesh mesh = new Mesh { normals = new[] { new Vector3(0, 0, 1) } };
         mesh.SetTriangles(new[] { 0, 1, 2 }, 0);
         GameObject room = Make("Room");
-        room.transform.position = new Vector3(50, 0, 0);
         room.AddComponent<MeshFilter>().mesh = mesh;
         room.AddComponent<ReverseNormals>();
         GameObject beam = Make("Beam"), floor = Make("Floor");

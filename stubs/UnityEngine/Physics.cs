@@ -18,18 +18,20 @@ namespace UnityEngine
             velocity += force / mass * (mode == ForceMode.Force ? Time.deltaTime : 1);
     }
 
-    /// <summary>A box of the object's size around its position.</summary>
+    /// <summary>A box of the object's size around its position; a ray that starts inside it does not meet it.</summary>
     public class Collider : Component
     {
         internal bool Hit(Ray ray, out float distance)
         {
             Vector3 centre = transform.position, size = transform.lossyScale;
             float near = 0, far = float.PositiveInfinity;
+            bool inside = true;
             distance = 0;
             for (int axis = 0; axis < 3; axis++)
             {
                 float o = Get(ray.origin, axis), d = Get(ray.direction, axis);
                 float min = Get(centre, axis) - Math.Abs(Get(size, axis)) / 2, max = Get(centre, axis) + Math.Abs(Get(size, axis)) / 2;
+                inside &= o >= min && o <= max;
                 if (Math.Abs(d) < 1e-9f)
                 {
                     if (o < min || o > max) return false;
@@ -41,7 +43,7 @@ namespace UnityEngine
                 if (near > far) return false;
             }
             distance = near;
-            return true;
+            return !inside;
         }
 
         static float Get(Vector3 v, int axis) => axis == 0 ? v.x : axis == 1 ? v.y : v.z;
