@@ -38,16 +38,17 @@ public class CanvasSwitcher : MonoBehaviour {
         Count += Time.deltaTime;
         float t = Count * Speed;
 
-        // With Speed 2 the slide takes 0.5 s. On the last frame t is clamped to 1 and Current
-        // becomes Target, so the target panel ends at x 0.
+        // With Speed 2 the slide takes 0.5 s. On the last frame t is clamped to 1, so the panel
+        // left ends at x -320 and the target panel at x 0, and then Current becomes Target.
         if(t > 1) {
             Switching = false;
             Count = 0;
-            Current = Target;
             t = 1;
         }
 
         Panels[Current].localPosition = new Vector3(-320 * t,0);
         Panels[Target].localPosition = new Vector3(-320 * (1- t), 0);
+        if (!Switching)
+            Current = Target;
     }
 }

@@ -17,10 +17,10 @@ public class MultiPhaseBossAlt : MonoBehaviour {
         {
             Phases[Phase].SetActive(false);
             Phase = NextPhase;
-            MinPhase = Phase / 2;
+            MinPhase = Phase / AmountInPhase;
             Phases[Phase].SetActive(false);
             Phase += 1;
-            if (Phase % AmountInPhase == 0) { Phase = MinPhase * 2; }
+            if (Phase % AmountInPhase == 0) { Phase = MinPhase * AmountInPhase; }
             PhaseAnimations[Phase].StartAnimations();
             Phases[Phase].SetActive(true);
             if (Phases[Phase].GetComponent<Fire>() != null) {

@@ -201,7 +201,8 @@ public class PlayerStats : MonoBehaviour
                         // Knockback of 800 along the source's negative right axis.
                         GetComponent<Rigidbody>().AddForce(col.gameObject.transform.right * -800);
                         invincible = invincabilityTime;
-                        lifebar.gameObject.GetComponent<Lifebar>().Flash();
+                        if (lifebar != null)
+                            lifebar.gameObject.GetComponent<Lifebar>().Flash();
                         // Zeroing the damage stops continued contact from hitting again on later
                         // physics steps.
                         if (col.gameObject.GetComponent<MoveProjectile>().ignoreInvincible)
@@ -229,7 +230,8 @@ public class PlayerStats : MonoBehaviour
                 health -= other.gameObject.GetComponent<MoveProjectile>().damage;
                 GetComponent<Rigidbody>().AddForce(other.gameObject.transform.right * -800);
                 invincible = invincabilityTime;
-                lifebar.gameObject.GetComponent<Lifebar>().Flash();
+                if (lifebar != null)
+                    lifebar.gameObject.GetComponent<Lifebar>().Flash();
             }
         }
         if (other.gameObject.tag == "Ice")
@@ -246,7 +248,8 @@ public class PlayerStats : MonoBehaviour
                 if (Speed < MaxFreeze * maxSpeed)
                 {
                     Speed = MaxFreeze * maxSpeed;
-                    lifebar.gameObject.GetComponent<Lifebar>().Flash();
+                    if (lifebar != null)
+                        lifebar.gameObject.GetComponent<Lifebar>().Flash();
                     health -= Time.deltaTime;
 
                     // True only on the step where health crosses from above zero to zero or below.

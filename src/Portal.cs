@@ -50,7 +50,7 @@ public class Portal : MonoBehaviour {
         }
     }
 
-    void OnCollisionLeave(Collision col)
+    void OnCollisionExit(Collision col)
     {
         if (col.gameObject.tag != "Untagged" && !Active)
         {

@@ -133,10 +133,11 @@ public class RailSpike : MonoBehaviour {
 
             // yDifP holds the segment's x span and xDifP its y span. From (4,0) to (0,3):
             // atan(-3/4) is about -0.64, and adding pi gives about 2.5, i.e. direction (-0.8,
-            // 0.6), toward NextPart.
+            // 0.6), toward NextPart. A vertical segment gets pi added too (Mathf.Sign(0) is 1),
+            // so it heads down when xDifP is positive and up when it is negative.
             float angle = Mathf.Atan(xDifP / yDifP);
             if (yDifP == 0)
-                angle = Mathf.PI * -0.5f;
+                angle = Mathf.PI * 0.5f * Mathf.Sign(xDifP);
 
             if (Mathf.Sign(yDifP) > 0)
                 angle += Mathf.PI;

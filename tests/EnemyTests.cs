@@ -96,9 +96,9 @@ public class EnemyTests : EngineTest
         Make("Level1", "Level");
         MainCamera();
         Add<Image>("LifebarEBBG");
-        AdvancedAnimation[] arms = new AdvancedAnimation[4];
-        GameObject[] parts = new GameObject[4];
-        for (int i = 0; i < 4; i++)
+        AdvancedAnimation[] arms = new AdvancedAnimation[6];
+        GameObject[] parts = new GameObject[6];
+        for (int i = 0; i < 6; i++)
         {
             arms[i] = Add<AdvancedAnimation>("Arm" + i);
             arms[i].Positions = new[] { new Vector3(1, 0, 0), new Vector3(2, 0, 0) };
@@ -111,6 +111,7 @@ public class EnemyTests : EngineTest
         MultiPhaseBossAlt boss = Body("Boss", "Enemy").AddComponent<MultiPhaseBossAlt>();
         boss.Phases = parts;
         boss.PhaseAnimations = arms;
+        boss.AmountInPhase = 3;
         EnemyStats stats = boss.gameObject.AddComponent<EnemyStats>();
         stats.MultiPhaseAlt = true;
         stats.health = 1;
@@ -132,12 +133,14 @@ public class EnemyTests : EngineTest
         Assert.Equal(0, Count("BossShot"));
         Frames(2, 0.25f);
         Assert.Equal(1, Count("BossShot"));
+        Frames(6, 0.25f);
+        Assert.True(parts[0].activeSelf);
 
         stats.health = 0;
         Frames(5, 0.25f);
         Assert.Equal(1, stats.health);
-        Assert.False(parts[1].activeSelf);
-        Assert.True(arms[3].Active);
+        Assert.False(parts[0].activeSelf);
+        Assert.True(arms[4].Active);
     }
 
     [Fact]
@@ -249,12 +252,13 @@ public class EnemyTests : EngineTest
     [Fact]
     public void G10_VelocityRailHeadsForTheNextPointAndStepsOnPassingIt()
     {
-        RailSpike spike = Rail(false, Point(0, 0), Point(4, 0), Point(8, 3));
+        RailSpike spike = Rail(false, Point(0, 0), Point(4, 0), Point(8, 3)), vertical = Rail(false, Point(0, 0), Point(0, 4));
         Frame(0.25f);
         Assert.Equal(new Vector3(4, 0, 0), spike.GetComponent<Rigidbody>().velocity);
         Frames(5, 0.25f);
         Assert.Equal(new Vector3(3.2f, 2.4f, 0), spike.GetComponent<Rigidbody>().velocity);
         Assert.Equal(2, spike.NextPart);
+        Assert.Equal(-4, vertical.GetComponent<Rigidbody>().velocity.y, 3);
     }
 
     [Fact]
@@ -307,7 +311,7 @@ public class EnemyTests : EngineTest
         Assert.Equal(4, Find<Light>("The Light").intensity);
         arrival.gameObject.SendMessage("OnCollisionEnter", new Collision(player));
         Assert.Equal(arrival.transform.position, player.transform.position);
-        Frames(2, 0.25f);
+        arrival.gameObject.SendMessage("OnCollisionExit", new Collision(player));
         Assert.True(arrival.Active);
 
         Make("Base Bounds");

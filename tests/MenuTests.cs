@@ -29,15 +29,12 @@ public class MenuTests : EngineTest
         FirstStart();
         GameObject beta = BetaOnly();
         AssertPrefs(("FirstTime", 1), ("Level", 1), ("BetaTester", 0));
-        Assert.Equal(1f, GetFloat("MusicVolume"));
-        Assert.Equal(1f, GetFloat("VoiceoverVolume"));
-        Assert.False(beta.activeSelf);
+        Assert.Equal((1f, 1f, false), (GetFloat("MusicVolume"), GetFloat("VoiceoverVolume"), beta.activeSelf));
 
         SetInt("Level", 4);
         SetFloat("MusicVolume", 0.3f);
         FirstStart();
-        Assert.Equal(4, Pref("Level"));
-        Assert.Equal(0.3f, GetFloat("MusicVolume"));
+        Assert.Equal((4, 0.3f), (Pref("Level"), GetFloat("MusicVolume")));
     }
 
     [Fact]
@@ -60,12 +57,10 @@ public class MenuTests : EngineTest
         Assert.Equal("Easy", button.theText.text);
 
         button.change();
-        Assert.Equal("Normal", button.theText.text);
-        Assert.Equal(1, Pref("Difficulty"));
+        Assert.Equal(("Normal", 1), (button.theText.text, Pref("Difficulty")));
         button.change();
         button.change();
-        Assert.Equal("Easy", button.theText.text);
-        Assert.Equal(0, Pref("Difficulty"));
+        Assert.Equal(("Easy", 0), (button.theText.text, Pref("Difficulty")));
 
         Sprite[] badges = { new Sprite(), new Sprite(), new Sprite(), new Sprite() };
         SetInt("Level3Difficulty", 2);
@@ -76,8 +71,7 @@ public class MenuTests : EngineTest
         unplayed.Sprites = badges;
         unplayed.LevelNumber = 4;
         Frame();
-        Assert.Same(badges[3], played.GetComponent<Image>().sprite);
-        Assert.Same(badges[0], unplayed.GetComponent<Image>().sprite);
+        Assert.Equal((badges[3], badges[0]), (played.GetComponent<Image>().sprite, unplayed.GetComponent<Image>().sprite));
     }
 
     [Fact]
@@ -100,10 +94,7 @@ public class MenuTests : EngineTest
         Text coloured = Label();
         coloured.gameObject.AddComponent<ColorByDifficulty>().Colors = new[] { Color.white, Color.cyan, Color.yellow };
         Frame();
-        Assert.True(removed == null);
-        Assert.True(disabled != null);
-        Assert.True(kept != null);
-        Assert.Equal(0, coloured.color.r);
+        Assert.Equal((true, true, true, 0f), (removed == null, disabled != null, kept != null, coloured.color.r));
     }
 
     [Fact]
@@ -113,15 +104,11 @@ public class MenuTests : EngineTest
         ChangeQuality quality = Add<ChangeQuality>("Quality");
         quality.theText = Label();
         Frame();
-        Assert.Equal("Low Quality", quality.theText.text);
-        Assert.Equal(0, QualitySettings.GetQualityLevel());
+        Assert.Equal(("Low Quality", 0), (quality.theText.text, QualitySettings.GetQualityLevel()));
         quality.change();
-        Assert.Equal("High Quality", quality.theText.text);
-        Assert.Equal(5, QualitySettings.GetQualityLevel());
+        Assert.Equal(("High Quality", 5), (quality.theText.text, QualitySettings.GetQualityLevel()));
         quality.change();
-        Assert.Equal("Medium Quality", quality.theText.text);
-        Assert.Equal(2, QualitySettings.GetQualityLevel());
-        Assert.Equal(1, Pref("Quality"));
+        Assert.Equal(("Medium Quality", 2, 1), (quality.theText.text, QualitySettings.GetQualityLevel(), Pref("Quality")));
 
         GameObject highOnly = Inactive("HighOnly");
         highOnly.AddComponent<HighQualityOnly>();
@@ -130,8 +117,7 @@ public class MenuTests : EngineTest
         highOnly.SetActive(true);
         lowOnly.SetActive(true);
         Frame();
-        Assert.True(highOnly == null);
-        Assert.True(lowOnly != null);
+        Assert.Equal((true, true), (highOnly == null, lowOnly != null));
     }
 
     [Fact]
@@ -143,17 +129,11 @@ public class MenuTests : EngineTest
         ChangePlayersNumber players = Add<ChangePlayersNumber>("Players");
         players.theText = Label();
         Frame();
-        Assert.Equal("Far View", view.theText.text);
-        Assert.Equal(1, Pref("ViewMode"));
-        Assert.Equal("One player", players.theText.text);
-        Assert.Equal(1, Pref("NumberOfPlayers"));
+        Assert.Equal(("Far View", 1, "One player", 1), (view.theText.text, Pref("ViewMode"), players.theText.text, Pref("NumberOfPlayers")));
 
         view.change();
         players.switchAmount();
-        Assert.Equal("Normal View", view.theText.text);
-        Assert.Equal(0, Pref("ViewMode"));
-        Assert.Equal("Two players", players.theText.text);
-        Assert.Equal(2, Pref("NumberOfPlayers"));
+        Assert.Equal(("Normal View", 0, "Two players", 2), (view.theText.text, Pref("ViewMode"), players.theText.text, Pref("NumberOfPlayers")));
     }
 
     [Fact]
@@ -165,9 +145,7 @@ public class MenuTests : EngineTest
         PCOnly desktop = Add<PCOnly>("CoOpDesktop");
         desktop.disableCoOp = true;
         Frame();
-        Assert.True(desktopReverse == null);
-        Assert.True(desktop != null);
-        Assert.Equal(2, Pref("NumberOfPlayers"));
+        Assert.Equal((true, true, 2), (desktopReverse == null, desktop != null, Pref("NumberOfPlayers")));
 
         Application.platform = RuntimePlatform.Android;
         PCOnly coOp = Add<PCOnly>("CoOp");
@@ -175,9 +153,7 @@ public class MenuTests : EngineTest
         PCOnly touch = Add<PCOnly>("Touch");
         touch.Reverse = true;
         Frame();
-        Assert.True(coOp == null);
-        Assert.True(touch != null);
-        Assert.Equal(1, Pref("NumberOfPlayers"));
+        Assert.Equal((true, true, 1), (coOp == null, touch != null, Pref("NumberOfPlayers")));
     }
 
     [Fact]
@@ -192,14 +168,10 @@ public class MenuTests : EngineTest
         volume.UISlider = slider;
         Add<SetMusic>("Music").musicID = 3;
         Frame();
-        Assert.Equal("Fullscreen", fullscreen.text.text);
-        Assert.Equal(0.4f, slider.value);
-        Assert.Equal(3, Pref("Music"));
+        Assert.Equal(("Fullscreen", 0.4f, 3), (fullscreen.text.text, slider.value, Pref("Music")));
 
         fullscreen.Click();
-        Assert.Equal("Windowed", fullscreen.text.text);
-        Assert.False(Screen.fullScreen);
-        Assert.Equal(1728, Screen.width);
+        Assert.Equal(("Windowed", false, 1728), (fullscreen.text.text, Screen.fullScreen, Screen.width));
         slider.value = 0.7f;
         volume.UpdateVolume();
         Assert.Equal(0.7f, GetFloat("MusicVolume"));
@@ -239,8 +211,7 @@ public class MenuTests : EngineTest
         CheatController shown = Add<CheatController>("Cheat");
         shown.theText = Label();
         Frame();
-        Assert.True(shown != null);
-        Assert.Equal(Off, shown.theText.text);
+        Assert.Equal((true, Off), (shown != null, shown.theText.text));
         shown.Switch();
         Assert.Equal(Alive, GetString("Cheater"));
         shown.Switch();
@@ -260,8 +231,7 @@ public class MenuTests : EngineTest
         Time.timeScale = 0;
         start.change();
         Frame();
-        Assert.Equal("LoadingScreen", SceneManager.GetActiveScene().name);
-        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(("LoadingScreen", 1f), (SceneManager.GetActiveScene().name, Time.timeScale));
         Frame();
         Assert.Equal("Level1", SceneManager.GetActiveScene().name);
 
@@ -285,9 +255,7 @@ public class MenuTests : EngineTest
 
         HeldButtons.Add("Cancel");
         Frame();
-        Assert.True(cam == null);
-        Assert.Equal("LoadingScreen", SceneManager.GetActiveScene().name);
-        Assert.Equal("Menu", SceneLoader.SceneToLoad);
+        Assert.Equal((true, "LoadingScreen", "Menu"), (cam == null, SceneManager.GetActiveScene().name, SceneLoader.SceneToLoad));
     }
 
     [Fact]
@@ -302,11 +270,9 @@ public class MenuTests : EngineTest
         Frame();
         options.change();
         Frame(0.25f);
-        Assert.Equal(-160, canvas.Panels[0].localPosition.x, 3);
-        Assert.Equal(-160, canvas.Panels[1].localPosition.x, 3);
+        Assert.Equal((-160f, -160f), (canvas.Panels[0].localPosition.x, canvas.Panels[1].localPosition.x));
         Frame(0.3f);
-        Assert.Equal(0, canvas.Panels[1].localPosition.x);
-        Assert.Equal(1, canvas.Current);
+        Assert.Equal((-320f, 0f, 1), (canvas.Panels[0].localPosition.x, canvas.Panels[1].localPosition.x, canvas.Current));
     }
 
     [Fact]
@@ -343,24 +309,18 @@ public class MenuTests : EngineTest
         SelectPlayer2 select = Add<SelectPlayer2>("Select");
         select.displayText = Label();
         Frame();
-        Assert.True(models[0].activeSelf);
-        Assert.Equal("Selected Player 2", select.displayText.text);
+        Assert.Equal((true, "Selected Player 2"), (models[0].activeSelf, select.displayText.text));
 
         previous.change();
-        Assert.False(models[0].activeSelf);
-        Assert.True(models[1].activeSelf);
-        Assert.Equal("B", previous.nameText.text);
-        Assert.Equal("b", previous.description.text);
+        Assert.Equal((false, true, "B", "b"), (models[0].activeSelf, models[1].activeSelf, previous.nameText.text, previous.description.text));
         Frame();
         Assert.Equal("Select Player 2", select.displayText.text);
         select.Select();
         Frame();
-        Assert.Equal("Selected Player 2", select.displayText.text);
-        Assert.Equal(1, Pref("SelectedPlayer2"));
+        Assert.Equal(("Selected Player 2", 1), (select.displayText.text, Pref("SelectedPlayer2")));
 
         next.change();
-        Assert.True(models[0].activeSelf);
-        Assert.Equal(0, Pref("Viewing"));
+        Assert.Equal((true, 0), (models[0].activeSelf, Pref("Viewing")));
         Sprite[] icons = { new Sprite(), new Sprite() };
         ChangeImageToPlayer image = Add<Image>("Icon").gameObject.AddComponent<ChangeImageToPlayer>();
         image.playerNumber = 2;
@@ -375,22 +335,23 @@ public class MenuTests : EngineTest
         GameObject cam = Make("Main Camera", "MainCamera");
         cam.AddComponent<Camera>();
         cam.transform.position = new Vector3(0, 0, -10);
-        GameObject shown = Make("Character");
-        shown.AddComponent<Collider>();
-        shown.AddComponent<ChangePlayer>().player = 2;
-        GameObject hidden = Inactive("Character2");
-        shown.AddComponent<PlayerChanger>().nextPlayer = hidden;
+        GameObject[] characters = { Make("Character"), Inactive("Character"), Inactive("Character") };
+        for (int i = 0; i < 3; i++)
+        {
+            characters[i].AddComponent<Collider>();
+            characters[i].AddComponent<ChangePlayer>().player = i + 1;
+            characters[i].AddComponent<PlayerChanger>().nextPlayer = characters[(i + 1) % 3];
+        }
         MousePosition = new Vector3(Screen.width / 2 + 40, Screen.height / 2, 0);
         MouseClicked = true;
         Frame();
-        Assert.True(shown.activeSelf);
+        Assert.True(characters[0].activeSelf);
 
         MousePosition = new Vector3(Screen.width / 2, Screen.height / 2, 0);
         MouseClicked = true;
         Frame();
-        Assert.False(shown.activeSelf);
-        Assert.True(hidden.activeSelf);
-        Assert.Equal(2, Pref("SelectedPlayer1"));
+        Assert.Equal(new[] { false, true, false }, System.Array.ConvertAll(characters, c => c.activeSelf));
+        Assert.Equal(1, Pref("SelectedPlayer1"));
     }
 
     [Fact]
@@ -411,10 +372,7 @@ public class MenuTests : EngineTest
         searcher.players = new GameObject[2];
         searcher.playerNames = new[] { "Pickle0", "Pickle1" };
         Frame();
-        Assert.True(chosen.gameObject.activeSelf);
-        Assert.True(chosen == null);
-        Assert.False(other.gameObject.activeSelf);
-        Assert.False(second.gameObject.activeSelf);
+        Assert.Equal((true, true, false, false), (chosen.gameObject.activeSelf, chosen == null, other.gameObject.activeSelf, second.gameObject.activeSelf));
         Assert.Same(chosen.gameObject, searcher.searchPlayer1());
         Assert.Null(searcher.searchPlayer2());
     }

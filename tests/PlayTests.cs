@@ -31,14 +31,15 @@ public class PlayTests : EngineTest
     }
 
     /// <summary>Level1 as the game holds it: the level root, the player and the Main Camera with the controls.</summary>
-    static PlayerStats Level(float maxSpeed = 1)
+    static PlayerStats Level(float maxSpeed = 1, int playerNumber = 1)
     {
-        SetInt("NumberOfPlayers", 1);
+        SetInt("NumberOfPlayers", playerNumber);
         Make("Level1", "Level");
         PlayerStats player = Player(maxSpeed);
-        GameObject camera = MainCamera(player.gameObject);
+        player.playerNumber = playerNumber;
+        GameObject camera = MainCamera(player.gameObject, player.gameObject);
         camera.AddComponent<CheckpointController>().DontAffectPos = true;
-        camera.AddComponent<NewerMove>();
+        camera.AddComponent<NewerMove>().playerNumber = playerNumber;
         camera.AddComponent<TouchButtons>();
         Frame();
         return player;
@@ -71,8 +72,7 @@ public class PlayTests : EngineTest
         PlayerStats player = Level();
         Axes["Vertical"] = 1;
         Frames(10);
-        Assert.Equal(1, player.GetComponent<Gravity>().gravityForThisObject.y);
-        Assert.True(player.transform.up.y < -0.99f);
+        Assert.Equal((1f, true), (player.GetComponent<Gravity>().gravityForThisObject.y, player.transform.up.y < -0.99f));
         Frames(45);
         Assert.Equal(-1, player.GetComponent<Gravity>().gravityForThisObject.y);
 
@@ -84,8 +84,7 @@ public class PlayTests : EngineTest
 
         HeldButtons.Add("Cancel");
         Frame();
-        Assert.Null(GameObject.Find("Main Camera"));
-        Assert.Equal("Menu", SceneLoader.SceneToLoad);
+        Assert.Equal((null, "Menu"), (GameObject.Find("Main Camera"), SceneLoader.SceneToLoad));
     }
 
     [Fact]
@@ -122,9 +121,7 @@ public class PlayTests : EngineTest
         secondKeys.horizontal = "Horizontal2";
         Axes["Horizontal"] = 1;
         Frames(2);
-        Assert.True(second == null);
-        Assert.False(secondKeys.enabled);
-        Assert.Equal(-1, camera.GetComponent<NewerMove>().direction);
+        Assert.Equal((true, false, -1f), (second == null, secondKeys.enabled, camera.GetComponent<NewerMove>().direction));
     }
 
     [Fact]
@@ -181,8 +178,7 @@ public class PlayTests : EngineTest
         Assert.NotNull(GameObject.Find("Shot(Clone)"));
         Add<ChangeGravity>("GravityButton").player = player.gameObject;
         GameObject.Find("GravityButton").SendMessage("OnMouseDown");
-        Assert.Equal(1, player.GetComponent<Gravity>().gravityForThisObject.y);
-        Assert.True(player.transform.up.y < -0.99f);
+        Assert.Equal((1f, true), (player.GetComponent<Gravity>().gravityForThisObject.y, player.transform.up.y < -0.99f));
     }
 
     [Fact]
@@ -209,9 +205,7 @@ public class PlayTests : EngineTest
         Frame(0.25f);
         Assert.Equal(9.8f, changer.strengh);
         Frame(0.25f);
-        Assert.Equal(-9.8f, changer.strengh);
-        Assert.True(changer.transform.up.y < -0.99f);
-        Assert.True(swing.active);
+        Assert.Equal((-9.8f, true, true), (changer.strengh, changer.transform.up.y < -0.99f, swing.active));
     }
 
     [Fact]
@@ -235,15 +229,12 @@ public class PlayTests : EngineTest
         pad.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
         Assert.Equal(-1, pull.gravityForThisObject.y);
         Frame(0.6f);
-        Assert.Equal(0, pad.GetComponent<Renderer>().materials[0].color.r);
-        Assert.Equal(9.8f, enemy.strengh);
+        Assert.Equal((0f, 9.8f), (pad.GetComponent<Renderer>().materials[0].color.r, enemy.strengh));
         pad.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
         pad.SendMessage("OnTriggerEnter", changer.GetComponent<Collider>());
-        Assert.Equal(1, pull.gravityForThisObject.y);
-        Assert.True(player.transform.up.y < -0.99f);
+        Assert.Equal((1f, true), (pull.gravityForThisObject.y, player.transform.up.y < -0.99f));
         Frame(1.1f);
-        Assert.Equal(-9.8f, enemy.strengh);
-        Assert.True(enemy.transform.up.y < -0.99f);
+        Assert.Equal((-9.8f, true), (enemy.strengh, enemy.transform.up.y < -0.99f));
         pad.SendMessage("OnTriggerEnter", changer.GetComponent<Collider>());
         Assert.Equal(4, changer.count);
     }
@@ -265,9 +256,7 @@ public class PlayTests : EngineTest
         fire.shoot();
         fire.shoot();
         GameObject[] shots = GameObject.FindGameObjectsWithTag("PlayerShot");
-        Assert.Single(shots);
-        Assert.Equal(new Vector3(4, -2, 0), shots[0].transform.position);
-        Assert.Equal(-1, shots[0].GetComponent<Gravity>().gravityForThisObject.y);
+        Assert.Equal((1, new Vector3(4, -2, 0), -1f), (shots.Length, shots[0].transform.position, shots[0].GetComponent<Gravity>().gravityForThisObject.y));
         Frames(30);
         Assert.Equal(0.8f, gun.GetComponent<Renderer>().materials[0].color.r, 3);
 
@@ -298,10 +287,7 @@ public class PlayTests : EngineTest
         MoveProjectile enemy = Shot("Enemy", 2), steady = Shot("Enemy", 2);
         steady.IgnoreDifficulty = true;
         Frames(7);
-        Assert.True(brief != null);
-        Assert.True(near == null);
-        Assert.Equal(3, enemy.damage);
-        Assert.Equal(2, steady.damage);
+        Assert.Equal((true, true, 3f, 2f), (brief != null, near == null, enemy.damage, steady.damage));
         Frames(20);
         Assert.True(brief == null);
 
@@ -314,8 +300,7 @@ public class PlayTests : EngineTest
         Assert.True(touching != null);
         Hit(touching, Body("Wall"));
         Frame();
-        Assert.True(touching == null);
-        Assert.NotNull(GameObject.Find("Spark(Clone)"));
+        Assert.Equal((true, true), (touching == null, GameObject.Find("Spark(Clone)") != null));
     }
 
     static EnemyStats Enemy(string name, float health)
@@ -342,10 +327,7 @@ public class PlayTests : EngineTest
         Hit(pickle, Shot().gameObject);
         Assert.Equal(1, bar.color.g);
         Frame();
-        Assert.Equal(2, pickle.health);
-        Assert.True(shot == null);
-        Assert.Equal(4, Find<Image>("LifebarEBG").rectTransform.sizeDelta.x, 3);
-        Assert.Equal(1, pickle.GetComponent<Renderer>().materials[0].color.g);
+        Assert.Equal((2f, true, 4f, 1f), (pickle.health, shot == null, Find<Image>("LifebarEBG").rectTransform.sizeDelta.x, pickle.GetComponent<Renderer>().materials[0].color.g));
         Frames(20);
         Assert.True(bar.color.g < 0.9f);
         Hit(pickle, Shot(damage: 2).gameObject);
@@ -371,25 +353,19 @@ public class PlayTests : EngineTest
         Frame();
         Hit(shield, Shot().gameObject);
         Hit(wall, Shot().gameObject);
-        Assert.Equal(1, Pref("HoloShieldsAttacked"));
-        Assert.Equal(5, shield.health);
+        Assert.Equal((1, 5f), (Pref("HoloShieldsAttacked"), shield.health));
         Hit(armoured, Shot().gameObject);
         MoveProjectile piercing = Shot();
         piercing.ignoreInvincible = true;
         Hit(armoured, piercing.gameObject);
-        Assert.Equal(1, armoured.health);
-        Assert.Equal(0, piercing.damage);
+        Assert.Equal((1f, 0f), (armoured.health, piercing.damage));
         Hit(healer, Shot().gameObject);
         Hit(dummy, Shot().gameObject);
         healed.health = 1.5f;
         heal.gameObject.SendMessage("OnTriggerEnter", healed.GetComponent<Collider>());
         Frames(3, 0.25f);
         AssertPrefs(("KillCount", 1), ("HealerKillCount", 1));
-        Assert.Equal(4, wall.health);
-        Assert.Equal(0.3f, camera.GetComponent<AudioSource>().volume);
-        Assert.True(dummy.GetComponent<Fade>().restartOnDeath);
-        Assert.Equal(1.75f, healed.health);
-        Assert.Equal(1.75f, healed.maxHealth);
+        Assert.Equal((4f, 0.3f, true, 1.75f, 1.75f), (wall.health, camera.GetComponent<AudioSource>().volume, dummy.GetComponent<Fade>().restartOnDeath, healed.health, healed.maxHealth));
     }
 
     [Fact]
@@ -401,13 +377,9 @@ public class PlayTests : EngineTest
         Frame();
         Hit(boss, Shot(damage: 2).gameObject);
         Frame();
-        Assert.Equal(0.2f, Time.timeScale);
-        Assert.False(player.enabled);
-        Assert.True(boss == null);
+        Assert.Equal((0.2f, false, true), (Time.timeScale, player.enabled, boss == null));
         Frames(20, 0.25f);
-        Assert.Equal(1, Time.timeScale);
-        Assert.Equal(3, Pref("Level"));
-        Assert.Equal("Level3", SceneLoader.SceneToLoad);
+        Assert.Equal((1f, 3, "Level3"), (Time.timeScale, Pref("Level"), SceneLoader.SceneToLoad));
     }
 
     [Fact]
@@ -417,14 +389,10 @@ public class PlayTests : EngineTest
         Image bar = Find<Image>("LifebarP");
         bar.color = bar.GetComponent<Lifebar>().BaseColor = new Color(1, 0, 0);
         Hit(player, Shot("EnemyShot", 3).gameObject, "OnCollisionStay");
-        Assert.Equal(7, player.health);
-        Assert.Equal(-16, player.GetComponent<Rigidbody>().velocity.x, 3);
-        Assert.Equal(1, bar.color.g);
+        Assert.Equal((7f, -16f, 1f), (player.health, player.GetComponent<Rigidbody>().velocity.x, bar.color.g));
         Hit(player, Shot("EnemyShot", 3).gameObject, "OnCollisionStay");
         Frame();
-        Assert.Equal(7, player.health);
-        Assert.Equal(0.5f, player.GetComponent<Renderer>().materials[0].color.b, 3);
-        Assert.Equal(14, bar.rectTransform.sizeDelta.x);
+        Assert.Equal((7f, 0.5f, 14f), (player.health, player.GetComponent<Renderer>().materials[0].color.b, bar.rectTransform.sizeDelta.x));
         Frames(50);
         Hit(player, Shot("Damager", 3).gameObject, "OnCollisionStay");
         Assert.Equal(4, player.health);
@@ -440,15 +408,14 @@ public class PlayTests : EngineTest
         Assert.Null(player.GetComponent<Fade>());
         SetString("Cheater", "");
         Frames(2);
-        Assert.True(player.GetComponent<Fade>().SmartRestartOnDeath);
-        Assert.Equal("DestroyMe", GameObject.FindGameObjectWithTag("Level").name);
+        Assert.Equal((true, "DestroyMe"), (player.GetComponent<Fade>().SmartRestartOnDeath, GameObject.FindGameObjectWithTag("Level").name));
         AssertPrefs(("DeathCount", 1), ("Achievement3", 1));
     }
 
     [Fact]
     public void G6_IceSlowsToHalfSpeedThenDrainsHealthAndMarksOnlyTheFreezingDeath()
     {
-        PlayerStats player = Level(maxSpeed: 2);
+        PlayerStats player = Level(maxSpeed: 2, playerNumber: 2);
         GameObject ice = Body("Icicle", "Ice");
         ice.AddComponent<SlowOnTouch>().SlowFactor = 0.5f;
         NewerMove move = Find<NewerMove>("Main Camera");
@@ -461,14 +428,18 @@ public class PlayTests : EngineTest
             Frame(0.25f);
             Touch();
         }
-        Assert.Equal(1, move.maxSpeed);
-        Assert.Equal(9.75f, player.health);
+        Assert.Equal((1f, 9.75f), (move.maxSpeed, player.health));
         player.health = -1;
         Touch();
         Assert.Equal(0, Pref("KilledByFreezer"));
         player.health = 0.2f;
         Touch();
         Assert.Equal(1, Pref("KilledByFreezer"));
+        MoveProjectile shot = Shot("EnemyShot");
+        shot.destroyOnHit = true;
+        Hit(player, shot.gameObject, "OnCollisionStay");
+        Frame();
+        Assert.True(shot == null);
     }
 
     [Fact]
@@ -482,9 +453,7 @@ public class PlayTests : EngineTest
         PlayerStats friend = Body("Friend").AddComponent<PlayerStats>();
         friend.notAPlayer = true;
         Frame();
-        Assert.Equal(8, player.health);
-        Assert.True(heart == null);
-        Assert.NotNull(friend.GetComponent<Fade>());
+        Assert.Equal((8f, true, true), (player.health, heart == null, friend.GetComponent<Fade>() != null));
     }
 
     [Fact]
@@ -502,14 +471,9 @@ public class PlayTests : EngineTest
         fade.expandSpeed = 2;
         Frame(0.05f);
         Material material = fade.GetComponent<Renderer>().materials[0];
-        Assert.Equal(0.5f, material.color.a, 3);
-        Assert.Equal(3000, material.renderQueue);
-        Assert.True(material.IsKeywordEnabled("_ALPHABLEND_ON"));
-        Assert.Equal(1.1f, fade.transform.localScale.x, 3);
+        Assert.Equal((0.5f, 3000, true, 1.1f), (material.color.a, material.renderQueue, material.IsKeywordEnabled("_ALPHABLEND_ON"), fade.transform.localScale.x));
         Frame(0.05f);
-        Assert.True(old == null);
-        Assert.Equal("Level1", GameObject.FindGameObjectWithTag("Level").name);
-        Assert.NotNull(GameObject.Find("Pickle"));
+        Assert.Equal((true, "Level1", true), (old == null, GameObject.FindGameObjectWithTag("Level").name, GameObject.Find("Pickle") != null));
         Frame();
         Assert.True(fade == null);
     }
@@ -520,15 +484,19 @@ public class PlayTests : EngineTest
         SetInt("NumberOfPlayers", 1);
         SetInt("Difficulty", 2);
         SetInt("Player1Wins", 3);
-        GameObject arena = Inactive("Arena");
-        arena.AddComponent<PvPReset>();
-        arena.SetActive(true);
-        AssertPrefs(("NumberOfPlayers", 2), ("Difficulty", 1), ("Player1Wins", 0));
         int loads = 0;
-        SceneManager.sceneLoaded += (scene, mode) => loads++;
+        SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            if (scene.name != "PVP1") return;
+            loads++;
+            GameObject camera = Inactive("Main Camera");
+            camera.AddComponent<CheckpointController>().DontAffectPos = true;
+            camera.AddComponent<PvPReset>();
+            camera.SetActive(true);
+        };
         SceneManager.LoadScene("PVP1");
         Frame();
-        AssertPrefs(("NumberOfPlayers", 1), ("Difficulty", 2));
+        AssertPrefs(("NumberOfPlayers", 2), ("Difficulty", 1), ("Player1Wins", 0));
 
         Fade Dying(string name)
         {
@@ -538,17 +506,15 @@ public class PlayTests : EngineTest
         }
         Dying("Player1").SmartRestartOnDeath = true;
         Frame();
-        Assert.Equal(1, Pref("Player2Wins"));
-        Assert.Equal(2, loads);
+        Assert.Equal((1, 2), (Pref("Player2Wins"), loads));
         Dying("Player2").restartOnDeath = true;
         Frame();
-        Assert.Equal(1, Pref("Player1Wins"));
-        Assert.Equal(3, loads);
+        Assert.Equal((1, 3), (Pref("Player1Wins"), loads));
         Fade boss = Dying("Boss");
         boss.restartOnDeath = true;
         boss.gameObject.AddComponent<Win>().nextLevel = 4;
         Frame();
         Assert.Equal("Level4", SceneLoader.SceneToLoad);
-        Assert.Equal(1, Pref("Player1Wins"));
+        AssertPrefs(("Player1Wins", 1), ("NumberOfPlayers", 1), ("Difficulty", 2));
     }
 }

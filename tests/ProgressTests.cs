@@ -31,9 +31,7 @@ public class ProgressTests : EngineTest
         goal.gameObject.SendMessage("OnTriggerEnter", player);
         Frame();
         AssertPrefs(("Level", 2), ("Level1Difficulty", 1), ("LastWorldPlayed", 0));
-        Assert.True(camera == null);
-        Assert.Equal("LoadingScreen", SceneManager.GetActiveScene().name);
-        Assert.Equal("Level2", SceneLoader.SceneToLoad);
+        Assert.Equal((true, "LoadingScreen", "Level2"), (camera == null, SceneManager.GetActiveScene().name, SceneLoader.SceneToLoad));
     }
 
     [Fact]
@@ -56,9 +54,7 @@ public class ProgressTests : EngineTest
         Assert.Equal(25, Pref("Level"));
 
         DeleteAll();
-        Assert.Equal("Level7", Route(7, cutscene: true));
-        Assert.Equal(0, Pref("Level"));
-        Assert.Equal(-1, GetInt("Level6Difficulty", -1));
+        Assert.Equal(("Level7", 0, -1), (Route(7, cutscene: true), Pref("Level"), GetInt("Level6Difficulty", -1)));
     }
 
     [Fact]
@@ -96,12 +92,7 @@ public class ProgressTests : EngineTest
         title.TextToColor = Label();
         title.ColorsOfWorlds = new[] { Color.white, Color.cyan };
         Frame();
-        Assert.True(start5.activeSelf);
-        Assert.False(start6.activeSelf);
-        Assert.True(pvp1.activeSelf);
-        Assert.False(pvp2.activeSelf);
-        Assert.True(worlds[1].activeSelf);
-        Assert.Equal(0, title.TextToColor.color.r);
+        Assert.Equal((true, false, true, false, true, 0f), (start5.activeSelf, start6.activeSelf, pvp1.activeSelf, pvp2.activeSelf, worlds[1].activeSelf, title.TextToColor.color.r));
     }
 
     [Fact]
@@ -149,11 +140,8 @@ public class ProgressTests : EngineTest
         Frame(0.25f);
         Assert.Equal("High score: 0.5", score.highScore.text);
         Frames(3, 0.25f);
-        Assert.Equal("Score: 1", score.score.text);
-        Assert.Equal("High score: 1", score.highScore.text);
-        Assert.Equal(1f, GetFloat("HighScoreRunDif0"));
-        Assert.Equal(1f, GetFloat("HighScoreRunDif1"));
-        Assert.Equal(9f, GetFloat("HighScoreRunDif2"));
+        Assert.Equal(("Score: 1", "High score: 1"), (score.score.text, score.highScore.text));
+        Assert.Equal((1f, 1f, 9f), (GetFloat("HighScoreRunDif0"), GetFloat("HighScoreRunDif1"), GetFloat("HighScoreRunDif2")));
 
         MinigameScoreController distance = Score("Far");
         distance.DistanceMode = Make("Runner");
@@ -174,8 +162,7 @@ public class ProgressTests : EngineTest
         Win goal = Goal(2);
         goal.SetHighScore = true;
         goal.win();
-        Assert.Equal(0.5f, GetFloat("HighScoreLevel1Dif0"));
-        Assert.Equal("High score: 0.5", score.highScore.text);
+        Assert.Equal((0.5f, "High score: 0.5"), (GetFloat("HighScoreLevel1Dif0"), score.highScore.text));
     }
 
     [Fact]
@@ -197,13 +184,8 @@ public class ProgressTests : EngineTest
         Frame();
         checkpoint.gameObject.SendMessage("OnTriggerEnter", behind.AddComponent<Collider>());
         Frame();
-        Assert.True(gate == null);
-        Assert.True(checkpoint == null);
-        Assert.True(wall.activeSelf);
-        Assert.Equal(new Vector3(6, 0, 0), behind.transform.position);
-        Assert.Equal(new Vector3(9, 0, 0), ahead.transform.position);
-        Assert.Equal(new Vector3(6, 0, 0), controller.startPos);
-        Assert.Equal(4, Find<Light>("The Light").intensity);
+        Assert.Equal((true, true, true, 4f), (gate == null, checkpoint == null, wall.activeSelf, Find<Light>("The Light").intensity));
+        Assert.Equal((new Vector3(6, 0, 0), new Vector3(9, 0, 0), new Vector3(6, 0, 0)), (behind.transform.position, ahead.transform.position, controller.startPos));
         Frames(5);
         Assert.Null(GameObject.Find("The Light"));
 
@@ -220,8 +202,7 @@ public class ProgressTests : EngineTest
         kept.DontAffectPos = true;
         SceneManager.LoadScene("Level1");
         Frame();
-        Assert.True(kept != null);
-        Assert.Single(Object.FindObjectsOfType(typeof(CheckpointController)));
+        Assert.Equal((true, 1), (kept != null, Object.FindObjectsOfType(typeof(CheckpointController)).Length));
     }
 
     [Fact]
@@ -233,13 +214,10 @@ public class ProgressTests : EngineTest
         Frame();
         SetInt("KillCount", 100);
         achievements.CheckAchievements();
-        for (int i = 0; i < 3; i++) Assert.Equal(1, Pref("Achievement" + i));
-        Assert.Equal(0, Pref("Achievement3"));
+        AssertPrefs(("Achievement0", 1), ("Achievement1", 1), ("Achievement2", 1), ("Achievement3", 0));
         Text line = Find<Text>("commentryText");
-        Assert.Equal("Achievement unlocked: Pickle Annihilator", line.text);
-        Assert.Same(achievements.AchievementSprites[2], Find<Image>("commentryIcon").sprite);
-        Assert.Same(commentator, camera.GetComponent<CommentryController>().Icons[0]);
-        Assert.Equal(Color.yellow.b, Find<Image>("commentryBG").color.b);
+        Assert.Equal(("Achievement unlocked: Pickle Annihilator", achievements.AchievementSprites[2], commentator, Color.yellow.b),
+            (line.text, Find<Image>("commentryIcon").sprite, camera.GetComponent<CommentryController>().Icons[0], Find<Image>("commentryBG").color.b));
 
         line.text = "";
         achievements.CheckAchievements();
@@ -281,9 +259,7 @@ public class ProgressTests : EngineTest
         Frame();
         Image shown = canvas.GetComponentsInChildren<Image>()[0];
         Text name = canvas.GetComponentsInChildren<Text>()[0];
-        Assert.Equal(new Vector3(0, -130, 0), shown.rectTransform.localPosition);
-        Assert.Equal(new Vector3(0, -230, 0), name.rectTransform.localPosition);
-        Assert.Equal("But they're harmless!", name.text);
+        Assert.Equal((new Vector3(0, -130, 0), new Vector3(0, -230, 0), "But they're harmless!"), (shown.rectTransform.localPosition, name.rectTransform.localPosition, name.text));
         shown.GetComponent<AchievementDescription>().OnPointerClick(new PointerEventData());
         Assert.Equal("But they're harmless!: Kill 10 Healer Pickles.", template.DescriptionObject.text);
     }
@@ -303,15 +279,12 @@ public class ProgressTests : EngineTest
         Assert.Equal(0.5f, intro.volume);
         comment.setCommentry();
         Text line = Find<Text>("commentryText");
-        Assert.Equal("Watch out!", line.text);
-        Assert.Same(camera.GetComponent<CommentryController>().Icons[0], Find<Image>("commentryIcon").sprite);
-        Assert.Equal(Color.cyan.b, Find<Image>("commentryBG").color.b);
-        Assert.Equal(0.5f, camera.GetComponent<AudioSource>().volume);
+        Assert.Equal(("Watch out!", camera.GetComponent<CommentryController>().Icons[0], Color.cyan.b, 0.5f),
+            (line.text, Find<Image>("commentryIcon").sprite, Find<Image>("commentryBG").color.b, camera.GetComponent<AudioSource>().volume));
         Frames(3, 0.25f);
         Assert.True(line.enabled);
         Frame(0.25f);
-        Assert.False(line.enabled);
-        Assert.False(Find<Image>("commentryBG").enabled);
+        Assert.Equal((false, false), (line.enabled, Find<Image>("commentryBG").enabled));
     }
 
     [Fact]
@@ -327,11 +300,9 @@ public class ProgressTests : EngineTest
             return lines;
         }
         MultiCommentry other = Lines("Pickle0", 0, "never"), mine = Lines("Pickle1", 1, "one", "four", "x");
-        Frame(0.25f);
-        Assert.True(other == null);
-        Assert.True(mine == null);
+        Frames(2, 0.25f);
         Text line = Find<Text>("commentryText");
-        Assert.Equal("one", line.text);
+        Assert.Equal((true, true, "one"), (other == null, mine == null, line.text));
         Frames(11, 0.25f);
         Assert.Equal("one", line.text);
         Frame(0.25f);

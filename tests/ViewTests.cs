@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -81,18 +82,25 @@ public class ViewTests : EngineTest
         flipbook.AffectSprite = true;
         flipbook.Sprites = sprites;
         Texture[] textures = { new Texture(), new Texture(), new Texture() };
+        Material[] tiles = { new Material(), new Material() };
         AnimateTexture Animated(string name)
         {
             GameObject g = Body(name);
-            g.GetComponent<Renderer>().materials = new[] { new Material(), new Material() };
+            g.GetComponent<Renderer>().materials = tiles;
             AnimateTexture animate = g.AddComponent<AnimateTexture>();
             animate.Textures = textures;
             return animate;
         }
         Material[] lava = Animated("Lava").GetComponent<Renderer>().materials;
-        ChangeColorRandomaly tinted = Body("Tinted").AddComponent<ChangeColorRandomaly>();
-        tinted.Colors = new[] { Color.cyan };
+        Color[] tints = { Color.cyan, Color.yellow };
+        Renderer[] pickles = new Renderer[8];
+        for (int i = 0; i < 8; i++)
+        {
+            (pickles[i] = Add<Renderer>("Pickle")).materials = tiles;
+            pickles[i].gameObject.AddComponent<ChangeColorRandomaly>().Colors = tints;
+        }
         GraduallyChangeColor glowing = Animated("Glow").gameObject.AddComponent<GraduallyChangeColor>();
+        glowing.GetComponent<AnimateTexture>().counter = 1;
         glowing.FirstColor = Color.white;
         SinScale pulse = Add<SinScale>("Pulse");
         pulse.Speed = 1;
@@ -117,7 +125,7 @@ public class ViewTests : EngineTest
         Assert.Same(textures[1], lava[1].mainTexture);
         Frame(0.1f);
         Assert.Same(textures[0], lava[1].mainTexture);
-        Assert.Equal(1, tinted.GetComponent<Renderer>().materials[0].color.b);
+        Assert.Equal(tints, pickles.Select(p => p.material.color).Distinct().OrderBy(c => c.r));
         float wave = Mathf.Sin(0.3f);
         Assert.Equal((1 + wave) / 2, glowing.GetComponent<Renderer>().materials[1].color.r, 3);
         Assert.Equal(1 + wave / 2, pulse.transform.localScale.x, 3);
@@ -150,9 +158,9 @@ public class ViewTests : EngineTest
         pinned.Position = new Vector3(0, 7, 0);
         Mesh mesh = new Mesh { normals = new[] { new Vector3(0, 0, 1) } };
         mesh.SetTriangles(new[] { 0, 1, 2 }, 0);
-        GameObject room = Make("Room");
-        room.AddComponent<MeshFilter>().mesh = mesh;
-        room.AddComponent<ReverseNormals>();
+        MeshFilter[] domes = { Add<MeshFilter>("Dome"), Add<MeshFilter>("Dome"), Add<MeshFilter>("Empty") };
+        domes[0].mesh = domes[1].mesh = mesh;
+        foreach (MeshFilter dome in domes) dome.gameObject.AddComponent<ReverseNormals>();
         GameObject beam = Make("Beam"), floor = Make("Floor");
         beam.transform.localScale = new Vector3(1, 4, 1);
         beam.AddComponent<ShortenLight>().ScaleModifier = 1;
@@ -168,9 +176,9 @@ public class ViewTests : EngineTest
         Frame();
         Assert.Equal(new Vector3(1, 1, 0), always.transform.position);
         Assert.Equal(new Vector3(0, 7, 0), pinned.transform.position);
-        Assert.Equal(new Vector3(0, 0, -1), mesh.normals[0]);
-        Assert.Equal(new[] { 1, 0, 2 }, mesh.GetTriangles(0));
-        Assert.NotNull(room.GetComponent<MeshCollider>());
+        Assert.Equal(new Vector3(0, 0, -1), domes[1].mesh.normals[0]);
+        Assert.Equal(new[] { 1, 0, 2 }, domes[1].mesh.GetTriangles(0));
+        Assert.NotNull(domes[2].GetComponent<MeshCollider>());
         Assert.InRange(beam.transform.localScale.y, 1.9f, 2.05f);
         Object.Destroy(floor);
         Frames(2);

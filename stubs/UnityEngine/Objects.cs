@@ -132,7 +132,6 @@ namespace UnityEngine
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
         internal virtual void OnAdded() { }
-        internal virtual void OnCopied() { }
 
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
@@ -282,33 +281,34 @@ namespace UnityEngine
         public static void Frame(float deltaTime = 0.02f)
         {
             Time.Advance(deltaTime);
-            Run(null);
-            Run("FixedUpdate");
+            // A script enabled during the frame runs its Start and first Update no earlier than the next one.
+            List<MonoBehaviour> running = Live().SelectMany(g => g.GetComponents<MonoBehaviour>()).Where(Runs).ToList();
+            Run(running, null);
+            Run(running, "FixedUpdate");
             foreach (GameObject g in Live())
                 foreach (Rigidbody body in g.GetComponents<Rigidbody>())
                     if (g.activeInHierarchy) g.transform.position += body.velocity * Time.deltaTime;
-            Run("Update");
-            Run("LateUpdate");
-            Run("OnGUI");
+            Run(running, "Update");
+            Run(running, "LateUpdate");
+            Run(running, "OnGUI");
             MouseClicked = false;
             FlushDestroys();
             if (pendingScene != null) SceneManagement.SceneManager.Load();
         }
 
-        static void Run(string message)
+        static void Run(List<MonoBehaviour> running, string message)
         {
-            foreach (GameObject g in Live())
-                foreach (MonoBehaviour mb in g.GetComponents<MonoBehaviour>())
+            foreach (MonoBehaviour mb in running)
+            {
+                if (!Runs(mb)) continue;
+                if (!mb.started)
                 {
+                    mb.started = true;
+                    Call(mb, "Start");
                     if (!Runs(mb)) continue;
-                    if (!mb.started)
-                    {
-                        mb.started = true;
-                        Call(mb, "Start");
-                        if (!Runs(mb)) continue;
-                    }
-                    if (message != null) Call(mb, message);
                 }
+                if (message != null) Call(mb, message);
+            }
         }
 
         static bool Runs(MonoBehaviour mb) => !mb.destroyed && !mb.gameObject.destroyed && mb.enabled && mb.gameObject.activeInHierarchy
@@ -365,7 +365,8 @@ namespace UnityEngine
 
         internal static void Activate(GameObject g)
         {
-            foreach (Component c in g.components.ToList()) Wake(c);
+            foreach (Component c in g.components.ToList())
+                if (!c.destroyed) Wake(c);
             foreach (Transform child in g.transform)
                 if (child.gameObject.activeSelf) Activate(child.gameObject);
         }
@@ -457,7 +458,6 @@ namespace UnityEngine
                     if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly || !f.IsPublic && t.Assembly != typeof(Component).Assembly) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
-            to.OnCopied();
         }
 
         static object Remap(object value, Dictionary<Object, Object> map)

@@ -38,13 +38,13 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Holds materials; a copy made by Instantiate shares them until its materials are first read,
-    /// which gives it its own instances, as in the engine.
+    /// Holds materials, set by the scene or shared by a copy made with Instantiate, until its
+    /// materials are first read, which gives it its own instances, as in the engine.
     /// </summary>
     public class Renderer : Component
     {
         Material[] materialsField = new Material[0];
-        [System.NonSerialized] bool ownMaterials = true;
+        [System.NonSerialized] bool ownMaterials;
 
         public Material[] materials
         {
@@ -54,11 +54,9 @@ namespace UnityEngine
                 ownMaterials = true;
                 return (Material[])materialsField.Clone();
             }
-            set { materialsField = (Material[])value.Clone(); ownMaterials = true; }
+            set { materialsField = (Material[])value.Clone(); ownMaterials = false; }
         }
         public Material material => materials.FirstOrDefault();
-
-        internal override void OnCopied() => ownMaterials = false;
     }
 
     public class MeshRenderer : Renderer { }
@@ -73,6 +71,14 @@ namespace UnityEngine
         Vector3[] normalsField = new Vector3[0];
         readonly List<int[]> submeshes = new List<int[]>();
 
+        public Mesh() { }
+        internal Mesh(Mesh source)
+        {
+            name = source.name + " Instance";
+            normalsField = source.normalsField;
+            submeshes = new List<int[]>(source.submeshes);
+        }
+
         public Vector3[] normals { get => (Vector3[])normalsField.Clone(); set => normalsField = (Vector3[])value.Clone(); }
         public int subMeshCount => submeshes.Count;
         public int[] GetTriangles(int submesh) => (int[])submeshes[submesh].Clone();
@@ -83,9 +89,22 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>The first read of mesh gives the filter its own copy of the mesh set, or a new empty one, as in the engine.</summary>
     public class MeshFilter : Component
     {
-        public Mesh mesh;
+        Mesh meshField;
+        [System.NonSerialized] bool ownMesh;
+
+        public Mesh mesh
+        {
+            get
+            {
+                if (!ownMesh) meshField = meshField == null ? new Mesh() : new Mesh(meshField);
+                ownMesh = true;
+                return meshField;
+            }
+            set { meshField = value; ownMesh = false; }
+        }
     }
 
     public class AudioSource : Behaviour
