@@ -311,8 +311,12 @@ public class EnemyTests : EngineTest
         Assert.Equal(4, Find<Light>("The Light").intensity);
         arrival.gameObject.SendMessage("OnCollisionEnter", new Collision(player));
         Assert.Equal(arrival.transform.position, player.transform.position);
-        arrival.gameObject.SendMessage("OnCollisionExit", new Collision(player));
+        Frames(2, 0.25f);
         Assert.True(arrival.Active);
+        arrival.gameObject.SendMessage("OnCollisionEnter", new Collision(player));
+        Portal next = System.Array.Find(portals, p => !p.Active);
+        next.gameObject.SendMessage("OnCollisionExit", new Collision(player));
+        Assert.True(next.Active);
 
         Make("Base Bounds");
         Body("Exit").AddComponent<TeleportOnTouch>().gameObject.SendMessage("OnCollisionEnter", new Collision(player));
