@@ -112,6 +112,7 @@ public class EnemyTests : EngineTest
         boss.Phases = parts;
         boss.PhaseAnimations = arms;
         boss.AmountInPhase = 3;
+        foreach (GameObject part in parts) part.GetComponent<EnemyFireAI>().boss = boss;
         EnemyStats stats = boss.gameObject.AddComponent<EnemyStats>();
         stats.MultiPhaseAlt = true;
         stats.health = 1;
@@ -119,7 +120,6 @@ public class EnemyTests : EngineTest
         ai.noAnimation = true;
         ai.AnimationBased = arms[1];
         ai.SpecificStep = 1;
-        ai.boss = boss;
         ai.MinPhase = 1;
         parts[1].GetComponent<Fire>().rechargeTime = 10;
         Frame(0.25f);

@@ -252,6 +252,9 @@ public class PlayTests : EngineTest
         fire.rechargeTime = 0.5f;
         FireIndicator indicator = gun.AddComponent<FireIndicator>();
         indicator.On = Color.white;
+        gun.GetComponent<Renderer>().materials = new[] { new Material(), new Material() };
+        EnemyStats stats = gun.AddComponent<EnemyStats>();
+        (stats.health, stats.materialNumber) = (1, 1);
         Frame();
         fire.shoot();
         fire.shoot();

@@ -38,23 +38,24 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Holds materials, set by the scene or shared by a copy made with Instantiate, until its
-    /// materials are first read, which gives it its own instances, as in the engine.
+    /// Holds materials, set by the scene or shared by a copy made with Instantiate. A read of
+    /// materials gives it its own instances of those, and the instances it made stay its own
+    /// when a script writes them back, as in the engine.
     /// </summary>
     public class Renderer : Component
     {
         Material[] materialsField = new Material[0];
-        [System.NonSerialized] bool ownMaterials;
+        [System.NonSerialized] readonly HashSet<Material> ownMaterials = new HashSet<Material>();
 
         public Material[] materials
         {
             get
             {
-                if (!ownMaterials) materialsField = materialsField.Select(m => m.Instance()).ToArray();
-                ownMaterials = true;
+                materialsField = materialsField.Select(m => ownMaterials.Contains(m) ? m : m.Instance()).ToArray();
+                ownMaterials.UnionWith(materialsField);
                 return (Material[])materialsField.Clone();
             }
-            set { materialsField = (Material[])value.Clone(); ownMaterials = false; }
+            set => materialsField = (Material[])value.Clone();
         }
         public Material material => materials.FirstOrDefault();
     }
