@@ -185,6 +185,7 @@ public class EnemyTests : EngineTest
     [Fact]
     public void G9_LookAtFollowChangeDirectionAndFlipOnEdgeTurnByThePlayersSide()
     {
+        Make("Level1", "Level");
         GameObject player = Make("Player", "Player");
         player.transform.position = new Vector3(5, 0, 0);
         MainCamera(player);
