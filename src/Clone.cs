@@ -7,7 +7,7 @@ public class Clone : MonoBehaviour {
         Count += Time.deltaTime;
         if (Count >= Interval)
         {
-            Instantiate(gameObject, gameObject.transform.position, gameObject.transform.rotation);
+            Destroy(Instantiate(gameObject, gameObject.transform.position, gameObject.transform.rotation).GetComponent<Clone>());
             Count = 0;
         }
 	}

@@ -142,6 +142,7 @@ public class EnemyStats : MonoBehaviour {
                     this.gameObject.GetComponent<Fade>().speed = 3;
                     this.gameObject.GetComponent<Fade>().restartOnDeath = true;
                     this.gameObject.GetComponent<Fade>().makeTransperent = true;
+                    enabled = false;
                 }
             }
         }

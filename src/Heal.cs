@@ -26,7 +26,6 @@ public class Heal : MonoBehaviour
 			if (Health.health < Health.maxHealth)
 			{
 				Health.health += amount * Time.deltaTime;
-				Health.maxHealth -= amount * Time.deltaTime;
 				
 				if (Health.health > Health.maxHealth)
 				{

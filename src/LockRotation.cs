@@ -44,9 +44,9 @@ public class LockRotation : MonoBehaviour
 
 	void FixedUpdate()
 	{
-		if (transform.eulerAngles != Rotation)
+		if (ConstantRotation && transform.eulerAngles != Rotation)
 		{
-			transform.eulerAngles = Rotation;
+			transform.eulerAngles = KeepDirection ? new Vector3(Rotation.x, Rotation.y, transform.eulerAngles.z) : Rotation;
 		}
 		
 		if (ConstantPosition && transform.position != Position)

@@ -4,7 +4,7 @@ public class MarkTracker : MonoBehaviour
 {
 	public PlayerTracker TheTracker;
 	
-	void Start ()
+	void Awake ()
 	{
 		TheTracker = GameObject.Find ("PlayerTracker").GetComponent<PlayerTracker>();
 	}

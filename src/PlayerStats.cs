@@ -118,7 +118,7 @@ public class PlayerStats : MonoBehaviour
         if (Speed > maxSpeed)
             Speed = maxSpeed;
 
-        if (!notAPlayer)
+        if (newerMove != null)
             newerMove.maxSpeed = Speed;
 
 		// Red is lowered and green raised by FreezeModifier * (maxSpeed / Speed - 1), so Speed at
@@ -225,7 +225,7 @@ public class PlayerStats : MonoBehaviour
     {
         if (other.gameObject.tag == "Enemy" || other.gameObject.tag == "EnemyShot" || other.gameObject.tag == "Damager")
         {
-            if (invincible <= 0)
+            if (invincible <= 0 && !NoDamage && other.gameObject.GetComponent<MoveProjectile>() != null)
             {
                 health -= other.gameObject.GetComponent<MoveProjectile>().damage;
                 GetComponent<Rigidbody>().AddForce(other.gameObject.transform.right * -800);
@@ -258,7 +258,7 @@ public class PlayerStats : MonoBehaviour
                         PlayerPrefs.SetInt("KilledByFreezer", 1);
                     }
                 }
-                if(!notAPlayer)
+                if(newerMove != null)
                 {
                     newerMove.maxSpeed = Speed;
                 }

@@ -36,12 +36,6 @@ public class RailSpike : MonoBehaviour {
 
         rigidbody = GetComponent<Rigidbody>();
 
-        float yDif = transform.position.y - RailParts[NextPart].position.y;
-        float xDif = transform.position.x - RailParts[NextPart].position.x;
-
-        PreviousSign[0] = (int)Mathf.Sign(yDif);
-        PreviousSign[1] = (int)Mathf.Sign(xDif);
-
         if (TrackPlayer)
         {
             TheTracker = GameObject.Find("PlayerTracker").GetComponent<PlayerTracker>();
@@ -57,6 +51,12 @@ public class RailSpike : MonoBehaviour {
                 RailParts.Add(t);
             }
         }
+
+        float yDif = transform.position.y - RailParts[NextPart].position.y;
+        float xDif = transform.position.x - RailParts[NextPart].position.x;
+
+        PreviousSign[0] = (int)Mathf.Sign(yDif);
+        PreviousSign[1] = (int)Mathf.Sign(xDif);
 
     }
 	

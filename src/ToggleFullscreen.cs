@@ -7,19 +7,20 @@ public class ToggleFullscreen : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        UpdateText();
+        UpdateText(Screen.fullScreen);
 	}
 	
+    // The switch takes effect at the end of the frame, so the new value is kept here.
     public void Click()
     {
-        Screen.fullScreen = !Screen.fullScreen;
-        UpdateText();
-        Screen.SetResolution((int)(Screen.width * (Screen.fullScreen ? 1 : .9f)), (int)(Screen.height * (Screen.fullScreen ? 1 : .9f)), Screen.fullScreen);
+        bool fullScreen = !Screen.fullScreen;
+        UpdateText(fullScreen);
+        Screen.SetResolution((int)(Screen.width * (fullScreen ? 1 : .9f)), (int)(Screen.height * (fullScreen ? 1 : .9f)), fullScreen);
     }
 
-    void UpdateText()
+    void UpdateText(bool fullScreen)
     {
-        if (Screen.fullScreen)
+        if (fullScreen)
         {
             text.text = "Fullscreen";
         }

@@ -18,7 +18,7 @@ public class moveGlobal : MonoBehaviour
         {
             player.velocity = movement * 5;
         }
-        if (!Input.GetButton("Down") && !Input.GetButton("Up") && !Input.GetButton("Right"))
+        if (!Input.GetButton("Down") && !Input.GetButton("Up") && !Input.GetButton("Right") && !Input.GetButton("Left"))
             {
                 player.velocity = new Vector3 (0, 0, 0);
             }

@@ -278,14 +278,14 @@ public class EnemyTests : EngineTest
             Frame(0.25f);
         }
         Assert.Equal(new[] { new Vector3(4, 0, 0), new Vector3(3, 0, 0), new Vector3(2, 0, 0) }, tracker.Places);
-        RailSpike spike = Rail(true, Point(0, 0), Point(1, 0));
+        RailSpike spike = Rail(true);
         spike.TrackPlayer = true;
         Frame(0.01f);
         Assert.Equal(new Vector3(2, 0, 0), spike.RailParts[0].position);
         Assert.Equal(new Vector3(4, 0, 0), spike.RailParts[2].position);
 
         GameObject mark = Inactive("Mark");
-        mark.AddComponent<MarkTracker>().TheTracker = tracker;
+        mark.AddComponent<MarkTracker>();
         mark.SetActive(true);
         Assert.False(tracker.Tracking);
         Assert.Equal(3, Count("Marker"));
@@ -361,6 +361,6 @@ public class EnemyTests : EngineTest
         Frames(4, 0.25f);
         Assert.Equal(2, Count("Sheep"));
         Frames(4, 0.25f);
-        Assert.Equal(4, Count("Sheep"));
+        Assert.Equal(3, Count("Sheep"));
     }
 }

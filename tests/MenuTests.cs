@@ -171,6 +171,7 @@ public class MenuTests : EngineTest
         Assert.Equal(("Fullscreen", 0.4f, 3), (fullscreen.text.text, slider.value, Pref("Music")));
 
         fullscreen.Click();
+        Frame();
         Assert.Equal(("Windowed", false, 1728), (fullscreen.text.text, Screen.fullScreen, Screen.width));
         slider.value = 0.7f;
         volume.UpdateVolume();

@@ -159,19 +159,19 @@ public class PlayTests : EngineTest
         player.notAPlayer = true;
         Rigidbody body = player.GetComponent<Rigidbody>();
         player.GetComponent<Gravity>().strengh = 0;
-        moveGlobal up = Add<moveGlobal>("Up");
-        up.player = body;
-        up.movement = new Vector3(0, 1, 0);
-        up.direction = "Up";
-        HeldButtons.Add("Up");
+        moveGlobal left = Add<moveGlobal>("Left");
+        left.player = body;
+        left.movement = new Vector3(-1, 0, 0);
+        left.direction = "Left";
+        HeldButtons.Add("Left");
         Frame();
-        Assert.Equal(5, body.velocity.y);
+        Assert.Equal(-5, body.velocity.x);
         HeldButtons.Clear();
         Frame();
-        Assert.Equal(0, body.velocity.y);
-        up.gameObject.SendMessage("OnMouseDown");
+        Assert.Equal(0, body.velocity.x);
+        left.gameObject.SendMessage("OnMouseDown");
         Frame();
-        Assert.Equal(0.2f, player.transform.position.y, 3);
+        Assert.Equal(-0.2f, player.transform.position.x, 3);
 
         Add<FireButton>("FireButton").player = player.gameObject;
         GameObject.Find("FireButton").SendMessage("OnMouseDown");
@@ -260,11 +260,11 @@ public class PlayTests : EngineTest
         fire.shoot();
         GameObject[] shots = GameObject.FindGameObjectsWithTag("PlayerShot");
         Assert.Equal((1, new Vector3(4, -2, 0), -1f), (shots.Length, shots[0].transform.position, shots[0].GetComponent<Gravity>().gravityForThisObject.y));
-        Frames(30);
-        Assert.Equal(0.8f, gun.GetComponent<Renderer>().materials[0].color.r, 3);
+        Frames(15);
+        Assert.Equal(0.6f, gun.GetComponent<Renderer>().materials[0].color.r, 3);
 
         gun.transform.localEulerAngles = new Vector3(0, 180, 0);
-        fire.ForceEnemyShot = true;
+        (fire.ForceEnemyShot, fire.rechargeValue) = (true, 0);
         fire.shoot();
         GameObject enemyShot = GameObject.FindGameObjectWithTag("Enemy");
         Assert.Equal(2, enemyShot.transform.position.x, 3);
@@ -350,7 +350,7 @@ public class PlayTests : EngineTest
         EnemyStats wall = Enemy("Pickle Wall", 5), shield = Enemy("HoloShield", 5), armoured = Enemy("Armoured", 3);
         EnemyStats healer = Enemy("Healer", 1), dummy = Enemy("Dummy", 1), healed = Enemy("Healed", 2);
         wall.indestructible = shield.indestructible = dummy.RestartOnDeath = true;
-        healer.pickleWall = wall.gameObject;
+        healer.pickleWall = dummy.pickleWall = wall.gameObject;
         Heal heal = Add<Heal>("Healing");
         heal.amount = 1;
         Frame();
@@ -366,9 +366,9 @@ public class PlayTests : EngineTest
         Hit(dummy, Shot().gameObject);
         healed.health = 1.5f;
         heal.gameObject.SendMessage("OnTriggerEnter", healed.GetComponent<Collider>());
-        Frames(3, 0.25f);
+        Frames(2, 0.25f);
         AssertPrefs(("KillCount", 1), ("HealerKillCount", 1));
-        Assert.Equal((4f, 0.3f, true, 1.75f, 1.75f), (wall.health, camera.GetComponent<AudioSource>().volume, dummy.GetComponent<Fade>().restartOnDeath, healed.health, healed.maxHealth));
+        Assert.Equal((3f, 0.3f, true, 2f, 2f), (wall.health, camera.GetComponent<AudioSource>().volume, dummy.GetComponent<Fade>().restartOnDeath, healed.health, healed.maxHealth));
     }
 
     [Fact]
@@ -398,6 +398,9 @@ public class PlayTests : EngineTest
         Assert.Equal((7f, 0.5f, 14f), (player.health, player.GetComponent<Renderer>().materials[0].color.b, bar.rectTransform.sizeDelta.x));
         Frames(50);
         Hit(player, Shot("Damager", 3).gameObject, "OnCollisionStay");
+        Frames(51);
+        player.NoDamage = true;
+        player.gameObject.SendMessage("OnTriggerStay", Shot("Damager", 3).GetComponent<Collider>());
         Assert.Equal(4, player.health);
     }
 

@@ -189,7 +189,7 @@ namespace UnityEngine
         public static float Cos(float f) => (float)Math.Cos(f);
         public static float Atan(float f) => (float)Math.Atan(f);
         public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);
-        internal static float Clamp01(float t) => t < 0 ? 0 : t > 1 ? 1 : t;
+        public static float Clamp01(float t) => t < 0 ? 0 : t > 1 ? 1 : t;
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     }
 

@@ -277,7 +277,7 @@ namespace UnityEngine
             Random.Source = new System.Random(1);
         }
 
-        /// <summary>One frame: Starts, FixedUpdate, bodies moved, Update, LateUpdate, OnGUI, then destroys and a scene load.</summary>
+        /// <summary>One frame: Starts, FixedUpdate, bodies moved, Update, LateUpdate, OnGUI, then destroys, a screen switch and a scene load.</summary>
         public static void Frame(float deltaTime = 0.02f)
         {
             Time.Advance(deltaTime);
@@ -293,6 +293,7 @@ namespace UnityEngine
             Run(running, "OnGUI");
             MouseClicked = false;
             FlushDestroys();
+            Screen.Apply();
             if (pendingScene != null) SceneManagement.SceneManager.Load();
         }
 

@@ -76,20 +76,23 @@ namespace UnityEngine
         public static void Quit() => Engine.QuitRequested = true;
     }
 
+    /// <summary>A resolution or fullscreen switch takes effect when the frame ends, as the engine documents.</summary>
     public static class Screen
     {
+        static (int width, int height, bool fullScreen) pending;
         public static int width { get; private set; }
         public static int height { get; private set; }
-        public static bool fullScreen { get; set; }
+        public static bool fullScreen { get; private set; }
 
-        public static void SetResolution(int width, int height, bool fullscreen)
+        public static void SetResolution(int width, int height, bool fullscreen) => pending = (width, height, fullscreen);
+
+        internal static void Apply() => (width, height, fullScreen) = pending;
+
+        internal static void Reset()
         {
-            Screen.width = width;
-            Screen.height = height;
-            fullScreen = fullscreen;
+            SetResolution(1920, 1080, true);
+            Apply();
         }
-
-        internal static void Reset() => SetResolution(1920, 1080, true);
         static Screen() => Reset();
     }
 
