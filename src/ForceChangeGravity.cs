@@ -11,9 +11,7 @@ public class ForceChangeGravity : MonoBehaviour
 
 	void Start ()
 	{
-		Material[] materials = gameObject.GetComponent<Renderer>().materials;
-		
-		TheColor = materials[0];
+		TheColor = gameObject.GetComponent<Renderer>().materials[0];
 	}
 	
 	void Update () 

@@ -15,7 +15,7 @@ public class GenerateChain : MonoBehaviour {
 
         // The template clones this object's whole hierarchy, including any children it already
         // has.
-        GameObject Spawned = Instantiate(gameObject) as GameObject;
+        GameObject Spawned = Instantiate(gameObject);
 
         Spawned.name = gameObject.name;
         DestroyImmediate(Spawned.GetComponent<GenerateChain>());
@@ -23,7 +23,7 @@ public class GenerateChain : MonoBehaviour {
         GameObject LastChield = gameObject;
 
        for(int i = 0; i < Length; i++){
-            GameObject obj = Instantiate(Spawned, LastChield.transform) as GameObject;
+            GameObject obj = Instantiate(Spawned, LastChield.transform);
 
             obj.transform.localPosition = new Vector3(0, Distance, 0);
             obj.transform.localScale = Vector3.one;

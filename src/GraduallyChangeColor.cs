@@ -9,9 +9,7 @@ public class GraduallyChangeColor : MonoBehaviour
 
 	void Start ()
 	{
-		Material[] materials = gameObject.GetComponent<Renderer>().materials;
-		
-		TheColor = materials[1];
+		TheColor = gameObject.GetComponent<Renderer>().materials[1];
 	}
     
 	void Update ()

@@ -6,8 +6,7 @@ public class InitVoiceActing : MonoBehaviour
 
 	void Start ()
 	{
-        GameObject go = gameObject;
-        AudioSource audio = go.GetComponent<AudioSource>();
+        AudioSource audio = GetComponent<AudioSource>();
         audio.volume = PlayerPrefs.GetFloat("VoiceoverVolume");
         audio.PlayOneShot(voiceOver);
 	}

@@ -41,10 +41,10 @@ public class TouchButtons : MonoBehaviour
             return;
         }
 
-        rightIconRect = new Rect((float) (Screen.width / buttonSize), (float) (Screen.height - (Screen.width / buttonSize)), (float) (Screen.width / buttonSize), (float) (Screen.width / buttonSize));
-        leftIconRect = new Rect(0f, (float) (Screen.height - (Screen.width / buttonSize)), (float) (Screen.width / buttonSize), (float) (Screen.width / buttonSize));
-        gravityIconRect = new Rect((float) (Screen.width - (Screen.width / (buttonSize/2))), (float) (Screen.height - (Screen.width / buttonSize)), (float) (Screen.width / buttonSize), (float) (Screen.width / buttonSize));
-        shootIconRect = new Rect((float) (Screen.width - (Screen.width / buttonSize)), (float) (Screen.height - (Screen.width / buttonSize)), (float) (Screen.width / buttonSize), (float) (Screen.width / buttonSize));
+        rightIconRect = new Rect(Screen.width / buttonSize, Screen.height - Screen.width / buttonSize, Screen.width / buttonSize, Screen.width / buttonSize);
+        leftIconRect = new Rect(0f, Screen.height - Screen.width / buttonSize, Screen.width / buttonSize, Screen.width / buttonSize);
+        gravityIconRect = new Rect(Screen.width - Screen.width / (buttonSize/2), Screen.height - Screen.width / buttonSize, Screen.width / buttonSize, Screen.width / buttonSize);
+        shootIconRect = new Rect(Screen.width - Screen.width / buttonSize, Screen.height - Screen.width / buttonSize, Screen.width / buttonSize, Screen.width / buttonSize);
     }
 
     void OnGUI() {
