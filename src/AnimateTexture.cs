@@ -17,7 +17,7 @@ public class AnimateTexture : MonoBehaviour {
 
     public Sprite[] Sprites;
 
-    float counter2;
+    float elapsed;
     Image image;
 	
 	void Start () {
@@ -33,7 +33,7 @@ public class AnimateTexture : MonoBehaviour {
                 if (counter >= Textures.Length) {
                     counter = 0;
                 }
-                counter2 -= FrameRate;
+                elapsed -= FrameRate;
             }
             Destroy(this);
         }
@@ -45,10 +45,10 @@ public class AnimateTexture : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-        counter2 += Time.deltaTime;
+        elapsed += Time.deltaTime;
 
        
-        if(counter2 >= FrameRate) {
+        if(elapsed >= FrameRate) {
             if(AffectSprite) {
                 image.sprite = Sprites[counter];
 
@@ -56,10 +56,10 @@ public class AnimateTexture : MonoBehaviour {
                 if (counter >= Sprites.Length) {
                     counter = 0;
                 }
-                counter2 -= FrameRate;
+                elapsed -= FrameRate;
             } else {
             Material[] Materials = gameObject.GetComponent<Renderer>().materials;
-            // For each material, counter advances and counter2 drops by FrameRate, so neighbouring
+            // For each material, counter advances and elapsed drops by FrameRate, so neighbouring
             // materials show successive frames. With two materials and counter 0, they get frames
             // 0 and 1, counter becomes 2, and the next step waits about two frame periods.
             foreach (Material i in Materials) {
@@ -73,7 +73,7 @@ public class AnimateTexture : MonoBehaviour {
                 if (counter >= Textures.Length) {
                     counter = 0;
                 }
-                counter2 -= FrameRate;
+                elapsed -= FrameRate;
             }
         }
         }

@@ -45,15 +45,15 @@ public class EnemyStats : MonoBehaviour {
         //Flashing.
         if(invincible > 0)
         {
-            var mats2 = this.gameObject.GetComponent<Renderer>().materials;
-            mats2[materialNumber].color = invColor;
-            this.gameObject.GetComponent<Renderer>().materials = mats2;
+            var mats = this.gameObject.GetComponent<Renderer>().materials;
+            mats[materialNumber].color = invColor;
+            this.gameObject.GetComponent<Renderer>().materials = mats;
         }
         else
         {
-            var mats2 = this.gameObject.GetComponent<Renderer>().materials;
-            mats2[materialNumber].color = regColor;
-            this.gameObject.GetComponent<Renderer>().materials = mats2;
+            var mats = this.gameObject.GetComponent<Renderer>().materials;
+            mats[materialNumber].color = regColor;
+            this.gameObject.GetComponent<Renderer>().materials = mats;
         }
         invincible -= Time.deltaTime;
         //Gets destroyed when there's no life.

@@ -41,26 +41,26 @@ public class FollowPlayer : MonoBehaviour
 		
 		if (YOnly)
         {
-			Vector3 ataEuler = gameObject.transform.localEulerAngles;
-			if (ataEuler.x > 180)
+			Vector3 lookEuler = gameObject.transform.localEulerAngles;
+			if (lookEuler.x > 180)
 			{
-				ataEuler.x -= 360;
+				lookEuler.x -= 360;
 			}
 			
-			Rotation.x = BaseRotation.x + Mathf.Sign(ataEuler.x) * 90;
+			Rotation.x = BaseRotation.x + Mathf.Sign(lookEuler.x) * 90;
 			
 			if (TheFire != null)
 			{
-				TheFire.gravity.y = -Mathf.Sign(ataEuler.x);
+				TheFire.gravity.y = -Mathf.Sign(lookEuler.x);
 			}
 
 			gameObject.transform.localEulerAngles = Rotation;
 		}
 		else if (YOnlyAlt)
 		{
-			Vector3 ataEuler = gameObject.transform.localEulerAngles;
+			Vector3 lookEuler = gameObject.transform.localEulerAngles;
 			
-			Rotation.z = ataEuler.x + Modifier;
+			Rotation.z = lookEuler.x + Modifier;
 			Rotation.z -= 360;
 			Rotation.z %= 360;
 

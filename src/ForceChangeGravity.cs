@@ -7,11 +7,11 @@ public class ForceChangeGravity : MonoBehaviour
 
 	float Count;
 
-	Material TheColor;
+	Material TheMaterial;
 
 	void Start ()
 	{
-		TheColor = gameObject.GetComponent<Renderer>().materials[0];
+		TheMaterial = gameObject.GetComponent<Renderer>().materials[0];
 	}
 	
 	void Update () 
@@ -20,11 +20,11 @@ public class ForceChangeGravity : MonoBehaviour
 		
 		if (Count > 1)
 		{
-			TheColor.color = ActiveColor;
+			TheMaterial.color = ActiveColor;
 		}
 		else
 		{
-			TheColor.color = InactiveColor;
+			TheMaterial.color = InactiveColor;
 		}
 	}
 	

@@ -5,18 +5,18 @@ public class GraduallyChangeColor : MonoBehaviour
 	public Color FirstColor;
 	public Color SecondColor;
 
-	Material TheColor;
+	Material TheMaterial;
 
 	void Start ()
 	{
-		TheColor = gameObject.GetComponent<Renderer>().materials[1];
+		TheMaterial = gameObject.GetComponent<Renderer>().materials[1];
 	}
     
 	void Update ()
 	{
 		float Percent = (1 + Mathf.Sin(Time.timeSinceLevelLoad)) / 2;
 		
-		TheColor.color = new Color(FirstColor.r * Percent + SecondColor.r * (1 - Percent),
+		TheMaterial.color = new Color(FirstColor.r * Percent + SecondColor.r * (1 - Percent),
 		                           FirstColor.g * Percent + SecondColor.g * (1 - Percent),
 		                           FirstColor.b * Percent + SecondColor.b * (1 - Percent));
 	}

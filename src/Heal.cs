@@ -8,31 +8,31 @@ public class Heal : MonoBehaviour
 
 	void Update()
 	{
-		foreach (GameObject PicklesInRangeElement in PicklesInRange.ToArray())
+		foreach (GameObject Pickle in PicklesInRange.ToArray())
 		{
-			if (PicklesInRangeElement == null)
+			if (Pickle == null)
 			{
-				PicklesInRange.Remove(PicklesInRangeElement);
+				PicklesInRange.Remove(Pickle);
 				continue;
 				}
 
-			EnemyStats Health = PicklesInRangeElement.GetComponent<EnemyStats> ();
+			EnemyStats Stats = Pickle.GetComponent<EnemyStats> ();
 			
-			if (Health == null)
+			if (Stats == null)
 			{
 				continue;
 			}
 
-			if (Health.health < Health.maxHealth)
+			if (Stats.health < Stats.maxHealth)
 			{
-				Health.health += amount * Time.deltaTime;
+				Stats.health += amount * Time.deltaTime;
 				
-				if (Health.health > Health.maxHealth)
+				if (Stats.health > Stats.maxHealth)
 				{
-					Health.health = Health.maxHealth;
+					Stats.health = Stats.maxHealth;
 				}
 				
-				Health.UpdateLifebar ();
+				Stats.UpdateLifebar ();
 			}
 		}
 	}

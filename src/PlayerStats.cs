@@ -75,15 +75,15 @@ public class PlayerStats : MonoBehaviour
                 return;
             }
 
-            var allChildren = GameObject.Find("Main Camera").GetComponents<NewerMove>();
+            var moves = GameObject.Find("Main Camera").GetComponents<NewerMove>();
 
             // If several NewerMove components match, the last one wins.
-            foreach (var child in allChildren)
+            foreach (var move in moves)
             {
-                if (child.playerNumber == playerNumber)
+                if (move.playerNumber == playerNumber)
                 {
-                    child.maxSpeed = Speed;
-                    newerMove = child;
+                    move.maxSpeed = Speed;
+                    newerMove = move;
                 }
             }
 

@@ -21,11 +21,11 @@ public class SetCheckpoint : MonoBehaviour
             }
 
             GameObject cam = GameObject.Find("Main Camera");
-            PlayerSearcher kwasi = cam.GetComponent<PlayerSearcher>();
+            PlayerSearcher searcher = cam.GetComponent<PlayerSearcher>();
             GameObject[] player = new GameObject[2];
-            player[0] = kwasi.searchPlayer1();
+            player[0] = searcher.searchPlayer1();
             if (PlayerPrefs.GetInt("NumberOfPlayers") > 1) {
-                player[1] = kwasi.searchPlayer2();
+                player[1] = searcher.searchPlayer2();
             }
 
 

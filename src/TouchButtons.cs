@@ -32,8 +32,8 @@ public class TouchButtons : MonoBehaviour
 
     void Start()
     {
-        TouchButtons[] s = gameObject.GetComponents<TouchButtons>();
-        foreach (TouchButtons t in s) {
+        TouchButtons[] buttons = gameObject.GetComponents<TouchButtons>();
+        foreach (TouchButtons t in buttons) {
             if (t.playerNumber == playerNumber && PlayerPrefs.GetInt("NumberOfPlayers") < playerNumber) {t.enabled = false;}
         }
 
@@ -128,8 +128,8 @@ public class TouchButtons : MonoBehaviour
         }
 
         if (!pressing) {
-            NewerMove[] c = GameObject.Find("Main Camera").GetComponents<NewerMove>();
-            foreach (NewerMove newerM in c) {
+            NewerMove[] moves = GameObject.Find("Main Camera").GetComponents<NewerMove>();
+            foreach (NewerMove newerM in moves) {
                 if (newerM.playerNumber == playerNumber) {
                     newerM.direction = 0;
                 }
@@ -147,8 +147,8 @@ public class TouchButtons : MonoBehaviour
     }
 
     void right(bool pressing) {
-        NewerMove[] c = GameObject.Find("Main Camera").GetComponents<NewerMove>();
-        foreach (NewerMove newerM in c) {
+        NewerMove[] moves = GameObject.Find("Main Camera").GetComponents<NewerMove>();
+        foreach (NewerMove newerM in moves) {
             if (newerM.playerNumber == playerNumber) {
                 newerM.direction = -1;
             }
@@ -157,8 +157,8 @@ public class TouchButtons : MonoBehaviour
     }
 
     void left(bool pressing) {
-        NewerMove[] c = GameObject.Find("Main Camera").GetComponents<NewerMove>();
-        foreach (NewerMove newerM in c) {
+        NewerMove[] moves = GameObject.Find("Main Camera").GetComponents<NewerMove>();
+        foreach (NewerMove newerM in moves) {
             if (newerM.playerNumber == playerNumber) {
                 newerM.direction = 1;
             }
