@@ -27,7 +27,7 @@ public class FireIndicator : MonoBehaviour
 	
 	void Update ()
 	{
-		float Percent = Mathf.Clamp01(FireObject.GetComponent<Fire>().rechargeValue / FireObject.GetComponent<Fire>().rechargeTime);
+		float Percent = Mathf.Clamp01(-FireObject.GetComponent<Fire>().rechargeValue / FireObject.GetComponent<Fire>().rechargeTime);
 		
 		foreach (Material i in myMaterials)
 		{

@@ -260,8 +260,8 @@ public class PlayTests : EngineTest
         fire.shoot();
         GameObject[] shots = GameObject.FindGameObjectsWithTag("PlayerShot");
         Assert.Equal((1, new Vector3(4, -2, 0), -1f), (shots.Length, shots[0].transform.position, shots[0].GetComponent<Gravity>().gravityForThisObject.y));
-        Frames(15);
-        Assert.Equal(0.6f, gun.GetComponent<Renderer>().materials[0].color.r, 3);
+        Frames(30);
+        Assert.Equal(0.8f, gun.GetComponent<Renderer>().materials[0].color.r, 3);
 
         gun.transform.localEulerAngles = new Vector3(0, 180, 0);
         (fire.ForceEnemyShot, fire.rechargeValue) = (true, 0);
